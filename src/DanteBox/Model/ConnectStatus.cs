@@ -1,0 +1,9 @@
+namespace DanteBox.Model
+{
+    public enum ConnectStatus
+    {
+        Connect,
+        DisConnect,
+        CanntConnect
+    }
+}

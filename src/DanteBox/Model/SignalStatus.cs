@@ -1,0 +1,9 @@
+namespace DanteBox.Model
+{
+    public enum SignalStatus
+    {
+        NoSignal,
+        Strong,
+        Warning
+    }
+}

@@ -1,0 +1,9 @@
+namespace DanteBox.Services
+{
+    using DanteBox.Model;
+
+    public interface IDeviceInfoDataService
+    {
+        DeviceInfos GetDeviceInfo();
+    }
+}

@@ -1,0 +1,11 @@
+namespace DanteBox.View
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    public enum MeterDirection
+    {
+        H,
+        V
+    }
+}

@@ -1,0 +1,37 @@
+using Tiger.bas.NetData;
+using Tiger.bas.NtpLib;
+using Tiger.Gui.Converter;
+using Tiger.bas.DspParams;
+using Tiger.bas.Meters;
+using Tiger.Gui.Helpers;
+
+namespace Tiger.app.View.SimpleView
+{
+    public class AgcViewData : ChanViewData<AgcViewData>
+    {
+        public AGC AgcParam = new AGC();
+
+        public override bool CanPaste(IViewData viewData) => viewData is AgcViewData;
+
+
+
+        public override void Paste(IViewData viewData)
+        {
+            if (viewData is AgcViewData data)
+            {
+                this.AgcParam.SetParamValue(data.AgcParam);
+            }
+        }
+
+        public override object Clone()
+        {
+            AgcViewData d = new AgcViewData()
+            {
+                AgcParam = (AGC)this.AgcParam.Clone(),
+
+                ChanNumber = this.ChanNumber
+            };
+            return d;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using Tiger.bas.NetData;
+using Tiger.bas.NtpLib;
+using Tiger.Gui.Converter;
+using Tiger.bas.DspParams;
+using Tiger.bas.Meters;
+
+namespace Tiger.app.View.SimpleView
+{
+    public class AllMixerViewData : ViewData<AllMixerViewData>
+    {
+        public NotifyValue<bool>[] ExtBypass = new NotifyValue<bool>[4];
+        public NotifyValue<bool>[][] ExtMixer;
+        public NotifyValue<short>[][] Gain;
+        public NotifyValue<bool>[][] MixerValues;
+        public NotifyValue<string>[] InputChanName;
+        public NotifyValue<string>[] OutputChanName;
+        public override bool CanPaste(IViewData viewData) => viewData is AllMixerViewData;
+
+
+
+        public override void Paste(IViewData viewData)
+        {
+
+        }
+
+        public override object Clone()
+        {
+            return new AllMixerViewData();
+        }
+    }
+}
