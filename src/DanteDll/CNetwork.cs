@@ -136,7 +136,7 @@ namespace DanteDll
         public static extern void Network_Subscribe(IntPtr network, String devName, int channel, String txDevice, String txChannel);
         [DllImport("DanteDllC.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern void Network_Update(IntPtr network, String devName, int component);
-        [DllImport("DanteDllC.dll", EntryPoint = "Network_GetDevice", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("DanteDllC.dll", EntryPoint = "Network_Stale", CallingConvention = CallingConvention.Cdecl)]
         public static extern void Network_Stale(IntPtr network, String devName, int component, int channel);
         [DllImport("DanteDllC.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern void Network_SetAes67Prefix(IntPtr network, string devName, int aes67_prefix);

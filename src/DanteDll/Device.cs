@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static CDeviceDll;
+using static DanteDll.CDeviceDll;
 
 namespace DanteDll {
     public class Device {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using static CDeviceDll;
+using static DanteDll.CDeviceDll;
 
 namespace DanteDll {
     public class Network {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tiger.app.ViewModel;
 using Tiger.bas.Common;
 using Tiger.bas.DspParams;
-using Tiger.bas.IO;
 using Tiger.bas.Manager;
 
 namespace Tiger.app.Service

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Tiger.app.View.SimpleView;
 using Tiger.bas.Configuration;
+using Configuration = Tiger.bas.Configuration;
 using Tiger.bas.DspParams;
 using Tiger.bas.Manager;
 using Tiger.bas.NetData;
@@ -713,13 +714,13 @@ namespace Tiger.app.Service
 
         private static LimiterViewData GetLimiterViewData(Dictionary<string, List<BaseParam>> dspParamDic, int chanNumber, EViewType inOrOut)
         {
-            chanNumber = chanNumber < 8 ? (chanNumber < 4 ? chanNumber + 4 : chanNumber - 4) : chanNumber;
-            if (dspParamDic["Limiter"].Count > chanNumber)
+            var limiterNumber = chanNumber < 8 ? (chanNumber < 4 ? chanNumber + 4 : chanNumber - 4) : chanNumber;
+            if (dspParamDic["Limiter"].Count > limiterNumber)
             {
-                if ((inOrOut == EViewType.In && dspParamDic["InputSource"].Count > chanNumber) || (inOrOut == EViewType.Out && dspParamDic["Output"].Count > chanNumber))
+                if ((inOrOut == EViewType.In && dspParamDic["InputSource"].Count > limiterNumber) || (inOrOut == EViewType.Out && dspParamDic["Output"].Count > limiterNumber))
                 {
-                    var limter = dspParamDic["Limiter"][chanNumber] as Limiter;
-                    return new LimiterViewData() { LimParam = limter, ChanNumber = chanNumber, ChannelName = inOrOut == EViewType.In ? (dspParamDic["InputSource"][chanNumber] as Inputter).Alias : (dspParamDic["Output"][chanNumber] as Outputter).Alias };
+                    var limter = dspParamDic["Limiter"][limiterNumber] as Limiter;
+                    return new LimiterViewData() { LimParam = limter, ChanNumber = chanNumber, ChannelName = inOrOut == EViewType.In ? (dspParamDic["InputSource"][limiterNumber] as Inputter).Alias : (dspParamDic["Output"][limiterNumber] as Outputter).Alias };
                 }
             }
             return new LimiterViewData();

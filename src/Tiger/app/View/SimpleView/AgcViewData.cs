@@ -1,9 +1,5 @@
 using Tiger.bas.NetData;
-using Tiger.bas.NtpLib;
-using Tiger.Gui.Converter;
 using Tiger.bas.DspParams;
-using Tiger.bas.Meters;
-using Tiger.Gui.Helpers;
 
 namespace Tiger.app.View.SimpleView
 {

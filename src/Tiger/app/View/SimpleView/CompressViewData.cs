@@ -1,6 +1,5 @@
 using Tiger.bas.DspParams;
 using Tiger.bas.NetData;
-using Tiger.bas.NetData.NetValueDatas;
 
 namespace Tiger.app.View.SimpleView
 {

@@ -1,8 +1,5 @@
 using Tiger.bas.NetData;
-using Tiger.bas.NtpLib;
-using Tiger.Gui.Converter;
 using Tiger.bas.DspParams;
-using Tiger.bas.Meters;
 
 namespace Tiger.app.View.SimpleView
 {

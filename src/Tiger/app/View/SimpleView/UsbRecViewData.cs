@@ -1,10 +1,7 @@
-using Tiger.bas.IO;
 using Tiger.bas.Manager;
-using NetBase.SignalManage.IO;
 using Tiger.bas.NetData;
 using Tiger.bas.DspParams;
 using GalaSoft.MvvmLight.Command;
-using Tiger.bas.IO.SpeakerLib;
 using GalaSoft.MvvmLight.Threading;
 
 namespace Tiger.app.View.SimpleView
