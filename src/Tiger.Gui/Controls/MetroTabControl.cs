@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Tiger.Gui.Controls
+{
+    public class MetroTabControl : TabControl
+    {
+    }
+}
