@@ -16,8 +16,8 @@ namespace Tiger.bas.Manager
     /// <summary>
     /// Finds devices, logs into one and keeps its parameters (CurrentVertex) in step with it.
     /// Talks UDP, one TagNetMsg a datagram, to BasicConfig.DevicePort of each device; searches go
-    /// to BasicConfig.SearchAddress. Answers are handled on the dispatcher given to Start, or on
-    /// the receiving thread when none was given.
+    /// to BasicConfig.SearchAddress. The socket opens with the first request. Answers are handled
+    /// on the dispatcher given to Start, or on the receiving thread when none was given.
     /// </summary>
     public class DevManager
     {
@@ -79,16 +79,12 @@ namespace Tiger.bas.Manager
         private Socket _socket;
         private Dispatcher _dispatcher;
 
+        /// <summary>
+        /// Answers will be handled on this dispatcher's thread.
+        /// </summary>
         public void Start(Dispatcher dispatcher)
         {
             _dispatcher = dispatcher;
-            if (_socket != null)
-            {
-                return;
-            }
-            _socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { EnableBroadcast = true };
-            _socket.Bind(new IPEndPoint(IPAddress.Any, 0));
-            new Thread(Receive) { IsBackground = true }.Start();
         }
 
         public static void SearchDevice()
@@ -146,6 +142,15 @@ namespace Tiger.bas.Manager
 
         private static void Send(IPAddress to, TagNetMsg msg)
         {
+            lock (Instance)
+            {
+                if (Instance._socket == null)
+                {
+                    Instance._socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { EnableBroadcast = true };
+                    Instance._socket.Bind(new IPEndPoint(IPAddress.Any, 0));
+                    new Thread(Instance.Receive) { IsBackground = true }.Start();
+                }
+            }
             Instance._socket.SendTo(msg.ToBytes(), new IPEndPoint(to, BasicConfig.DevicePort));
         }
 
