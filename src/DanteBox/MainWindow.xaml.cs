@@ -17,14 +17,11 @@ using System.Windows.Threading;
 using DanteBox.Dialogs;
 using DanteBox.InterFace;
 using DanteBox.LocalService;
-using DanteBox.VM;
 using Tiger.app.Service;
 using Tiger.bas.Configuration;
 using Tiger.bas.Core;
 using Tiger.bas.Core.Protocal;
 using Tiger.bas.Manager;
-using Tiger.bas.ModuleInterface;
-using Tiger.bas.Util.FileConfig;
 using Tiger.Gui.Controls;
 using Tiger.Gui.Controls.Dialogs;
 using DanteBox.View;
@@ -392,21 +389,21 @@ namespace DanteBox
             CurrentIoView.CurrentOutNumber= Convert.ToInt32(checkb.Tag);
             int num = CurrentIoView.CurrentOutNumber;
             //当前输出通道修改后，需要刷新输出相关视图和保存输入相关数据。
-            foreach (var view in ViewCollection.UserCtrlCol.Values)
+            foreach (IUpdateData view in ViewCollection.UserCtrlCol.Values)
             {
                 // Input views are loaded with CurrentInNumber and all other views with the output
                 // number. Every view in ViewCollection.UserCtrlCol is refreshed for the chosen
                 // channel.
-                if (view.GetViewType() == ProtocalViewType.Input)
+                if (view.GetViewType() == Tiger.app.View.SimpleView.EViewType.In)
                 {
                     //保存数据
                     view.UpdateData(ViewDataService.GetViewData(view.GetTheType(),
-                                        CurrentIoView.CurrentInNumber, view.GetViewType()));
+                                        CurrentIoView.CurrentInNumber, view.GetViewType(), 0));
                 }
                 else
                 {
                     view.UpdateData(ViewDataService.GetViewData(view.GetTheType(),
-                                      num, view.GetViewType()));
+                                      num, view.GetViewType(), 0));
                 }
             }
         }

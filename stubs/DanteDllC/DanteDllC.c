@@ -10,13 +10,18 @@
  * The rx: and tx: parts are optional; channel ids count from 1 in the order given. Device_GetIp
  * returns the address as inet_addr gives it (network byte order). Strings are ANSI char*, every
  * C# bool crosses as a 4-byte int. Build: cc -shared -fPIC -o libDanteDllC.so DanteDllC.c
+ * (Windows, MinGW-w64: gcc -shared -o DanteDllC.dll DanteDllC.c -lws2_32)
  */
 #include <stdarg.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <pthread.h>
+#ifdef _WIN32
+#include <winsock2.h>
+#else
 #include <arpa/inet.h>
+#endif
 
 #define NAME_LEN 64
 #define MAX_FLOWS 8

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
-using DanteBox.Data.DataStructure;
+using static DanteBox.Data.DataStructure;
 using System.Windows.Threading;
 
 namespace DBOX.DanteAPI

@@ -10,7 +10,6 @@ using Tiger.Gui.IControls;
 using Tiger.app.View.SimpleView;
 using Tiger.app.Service;
 using Tiger.bas.Manager;
-using Tiger.bas.Interfaces;
 using Tiger.bas.NetData;
 using Tiger.bas.Configuration;
 

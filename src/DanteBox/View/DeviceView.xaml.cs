@@ -53,8 +53,8 @@ namespace DanteBox.View
 
         /// <summary>
         /// Runs on any device's login. It recomputes this tile's status from its own device, so
-        /// tiles of other devices simply re-apply their current state. Connected tiles show the Up
-        /// image and aqua text; disconnected ones show the Down image and white text.
+        /// tiles of other devices simply re-apply their current state. Connected tiles show the Connect
+        /// image and aqua text; disconnected ones show the DisConnect image and white text.
         /// </summary>
         private void DeviceLogined_Handle(object sender, NetEventArgs e)
         {
@@ -64,8 +64,8 @@ namespace DanteBox.View
                 if (deviceViewModel != null)
                 {
                     deviceViewModel.CurrentDevice.DevConnectStatus = deviceViewModel.CurrentDevice.LogicDeviceInfo.IsConnect
-                        ? ConnectStatus.Up
-                        : ConnectStatus.Down;
+                        ? ConnectStatus.Connect
+                        : ConnectStatus.DisConnect;
                     // The converter is called directly rather than through a binding, so the image
                     // changes here even though imageBrush is not bound to DevConnectStatus.
                     var converter = new ToMyImageConverter();
@@ -93,8 +93,8 @@ namespace DanteBox.View
                 if (deviceViewModel != null && sender is LogicDevice)
                 {
                     deviceViewModel.CurrentDevice.DevConnectStatus = deviceViewModel.CurrentDevice.LogicDeviceInfo.IsConnect
-                        ? ConnectStatus.Up
-                        : ConnectStatus.Down;
+                        ? ConnectStatus.Connect
+                        : ConnectStatus.DisConnect;
                     var converter = new ToMyImageConverter();
                     imageBrush.Source =
                         (BitmapImage)converter.Convert(deviceViewModel.CurrentDevice.DevConnectStatus, typeof (BitmapImage), null, null);
@@ -159,7 +159,7 @@ namespace DanteBox.View
             var currentIp = dmodel.CurrentDevice.LogicDeviceInfo.Ip.ToString();
             var currentMask = dmodel.CurrentDevice.LogicDeviceInfo.Mask.ToString();
             var qateWayStr = System.Text.Encoding.Default.GetString(
-                Helper.StringHelper.GetValBytes(dmodel.CurrentDevice.LogicDeviceInfo.DevInfo.MainCtrlInfo.netcfginfo.ncGateWay));
+                Tiger.bas.Helper.StringHelper.GetValBytes(dmodel.CurrentDevice.LogicDeviceInfo.DevInfo.MainCtrlInfo.netcfginfo.ncGateWay));
             var currentGateway = qateWayStr;
             var currentMac = dmodel.CurrentDevice.LogicDeviceInfo.DevInfo.MainCtrlInfo.netcfginfo.ncMac;
             var dlgNetSet = new NetSetting(currentIp, currentMask, currentGateway, currentMac);
@@ -253,7 +253,7 @@ namespace DanteBox.View
             else
             {
                 // Without a DSP, Modify IP is never offered, and Disconnect is hidden first and
-                // then restored only for an Up status.
+                // then restored only for a Connect status.
                 modifyIpM.Visibility = Visibility.Collapsed;
                 disConnectM.Visibility = Visibility.Collapsed;
                 if (DataContext != null)
@@ -262,7 +262,7 @@ namespace DanteBox.View
                     // This branch reads the cached DevConnectStatus that the event handlers set,
                     // not IsConnect, so it reflects the last login or logoff event this tile
                     // handled.
-                    if (vm.CurrentDevice.DevConnectStatus == ConnectStatus.Up)
+                    if (vm.CurrentDevice.DevConnectStatus == ConnectStatus.Connect)
                     {
                         disConnectM.Visibility = Visibility.Visible;
                     }

@@ -9,8 +9,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using DanteBox.Annotations;
-using DanteBox.DArith;
 using DanteBox.InterFace;
 using Tiger.app.Service;
 using Tiger.app.View.SimpleView;

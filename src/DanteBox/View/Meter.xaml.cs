@@ -36,7 +36,7 @@ namespace DanteBox.View
         private BitmapSource _warningImage;
         private int _markWidth = 30;
         private MeterDirection _direction = MeterDirection.V;
-        private MarkAlign _markAlign = MarkAlign.No;
+        private MarkAlign _markAlign = MarkAlign.None;
         private string _myText;
         private INotifyValue _value;
 
@@ -174,7 +174,7 @@ namespace DanteBox.View
                 return;
             }
 
-            if (_markAlign != MarkAlign.No)
+            if (_markAlign != MarkAlign.None)
             {
                 DrawMark(g, rectForeGround);
             }
@@ -487,7 +487,7 @@ namespace DanteBox.View
                 {
                     return;
                 }
-                if (value == MarkAlign.No)
+                if (value == MarkAlign.None)
                 {
                     if (Width > MarkWidth)
                     {
@@ -496,7 +496,7 @@ namespace DanteBox.View
                 }
                 else
                 {
-                    if (MarkAlign == MarkAlign.No)
+                    if (MarkAlign == MarkAlign.None)
                     {
                         Width = Width + MarkWidth;
                     }
@@ -523,7 +523,7 @@ namespace DanteBox.View
                 rect = new Rect(0, 0, ActualWidth - _markWidth, ActualHeight);
                 return rect;
             }
-            if (_markAlign == MarkAlign.No)
+            if (_markAlign == MarkAlign.None)
             {
                 rect = new Rect(0, 0, ActualWidth, ActualHeight);
                 return rect;

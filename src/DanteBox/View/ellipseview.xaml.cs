@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Tiger.app.View;
 using Tiger.app.View.SimpleView;
 using Tiger.bas.NetData;
 

@@ -7,8 +7,6 @@ using System.Windows.Media;
 using Tiger.app.View.SimpleView;
 using Tiger.Gui.Controls;
 using Tiger.bas.NetData;
-using Tiger.app.Factory.MainFactory;
-using Tiger.app.View.MainFactory;
 
 namespace DanteBox.View {
     /// <summary>

@@ -5,8 +5,6 @@ using System.Windows.Input;
 using Tiger.app.View.SimpleView;
 using Tiger.Gui.Controls;
 using Tiger.bas.NetData;
-using Tiger.app.Factory.MainFactory;
-using Tiger.app.View.MainFactory;
 
 namespace DanteBox.View {
     /// <summary>

@@ -11,7 +11,6 @@ namespace DanteBox.View.DspView
   using System.Windows.Input;
   using System.Windows.Media;
 
-  using Tiger.bas;
   using Tiger.bas.Helper;
   using Tiger.Gui.Controls.Base;
 
@@ -135,7 +134,7 @@ namespace DanteBox.View.DspView
     /// <summary>
     /// The _geq param.
     /// </summary>
-    private DspParams.Equalizer_G _geqParam;
+    private Tiger.bas.DspParams.Equalizer_G _geqParam;
 
     /// <summary>
     /// The _is mouse down.
@@ -217,7 +216,7 @@ namespace DanteBox.View.DspView
     /// <summary>
     /// Gets or sets the ged param.
     /// </summary>
-    public DspParams.Equalizer_G GeqParam
+    public Tiger.bas.DspParams.Equalizer_G GeqParam
     {
       get
       {

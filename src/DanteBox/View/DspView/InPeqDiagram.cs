@@ -40,10 +40,8 @@ namespace DanteBox.View.DspView
             set { SetValue(BypassAllProperty, value); }
 
         }
-        public static readonly DependencyProperty CanChangeFreqProperty = DependencyProperty.Register
+        public static readonly DependencyProperty CanChangeFreqProperty = EqBase.CanChangeFreqProperty.AddOwner
             (
-                "CanChangeFreq",
-                typeof (bool),
                 typeof (InPeqDiagram),
                 new FrameworkPropertyMetadata(
                     /*default value=*/false,
@@ -57,10 +55,8 @@ namespace DanteBox.View.DspView
             set { SetValue(CanChangeFreqProperty, value); }
         }
 
-        public static readonly DependencyProperty CanChangeGainProperty = DependencyProperty.Register
+        public static readonly DependencyProperty CanChangeGainProperty = EqBase.CanChangeGainProperty.AddOwner
             (
-                "CanChangeGain",
-                typeof (bool),
                 typeof (InPeqDiagram),
                 new FrameworkPropertyMetadata(
                     /*default value=*/false,
@@ -73,10 +69,8 @@ namespace DanteBox.View.DspView
             set { SetValue(CanChangeGainProperty, value); }
         }
 
-        public static readonly DependencyProperty CanChangeQProperty = DependencyProperty.Register
+        public static readonly DependencyProperty CanChangeQProperty = EqBase.CanChangeQProperty.AddOwner
             (
-                "CanChangeQ",
-                typeof (bool),
                 typeof (InPeqDiagram),
                 new FrameworkPropertyMetadata(
                     /*default value=*/false,

@@ -1,0 +1,10 @@
+namespace DanteBox.Dialogs
+{
+    public partial class SearchDlg
+    {
+        public SearchDlg()
+        {
+            InitializeComponent();
+        }
+    }
+}

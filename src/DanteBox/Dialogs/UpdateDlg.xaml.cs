@@ -1,0 +1,10 @@
+namespace DanteBox.Dialogs
+{
+    public partial class UpdateDlg
+    {
+        public UpdateDlg()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace DanteBox.ViewModels
+{
+    public class InputViewModel
+    {
+    }
+}
