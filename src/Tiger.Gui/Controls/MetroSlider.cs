@@ -19,27 +19,14 @@ namespace Tiger.Gui.Controls
             get { return _ntyValue; }
             set
             {
-                if (_ntyValue != null)
-                {
-                    _ntyValue.PropertyChanged -= NtyValue_PropertyChanged;
-                }
-                _ntyValue = value;
-                if (_ntyValue != null)
-                {
-                    _ntyValue.PropertyChanged += NtyValue_PropertyChanged;
-                }
+                _ntyValue = ValueBinding.Rebind(_ntyValue, value, NtyValue_PropertyChanged);
                 ShowValue();
             }
         }
 
         private void NtyValue_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (!Dispatcher.CheckAccess())
-            {
-                Dispatcher.BeginInvoke(new Action(ShowValue));
-                return;
-            }
-            ShowValue();
+            ValueBinding.OnUiThread(this, ShowValue);
         }
 
         private void ShowValue()

@@ -40,15 +40,7 @@ namespace Tiger.Gui.IControls
             get { return _value; }
             set
             {
-                if (_value != null)
-                {
-                    _value.PropertyChanged -= Value_PropertyChanged;
-                }
-                _value = value;
-                if (_value != null)
-                {
-                    _value.PropertyChanged += Value_PropertyChanged;
-                }
+                _value = ValueBinding.Rebind(_value, value, Value_PropertyChanged);
                 ShowValue();
             }
         }
@@ -97,12 +89,7 @@ namespace Tiger.Gui.IControls
 
         private void Value_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (!Dispatcher.CheckAccess())
-            {
-                Dispatcher.BeginInvoke(new Action(ShowValue));
-                return;
-            }
-            ShowValue();
+            ValueBinding.OnUiThread(this, ShowValue);
         }
 
         private void ShowValue()

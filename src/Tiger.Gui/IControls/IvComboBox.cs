@@ -22,27 +22,14 @@ namespace Tiger.Gui.IControls
             get { return _value; }
             set
             {
-                if (_value != null)
-                {
-                    _value.PropertyChanged -= Value_Changed;
-                }
-                _value = value;
-                if (_value != null)
-                {
-                    _value.PropertyChanged += Value_Changed;
-                }
+                _value = ValueBinding.Rebind(_value, value, Value_Changed);
                 ShowValue();
             }
         }
 
         public void Value_Changed(object sender, PropertyChangedEventArgs e)
         {
-            if (!Dispatcher.CheckAccess())
-            {
-                Dispatcher.BeginInvoke(new Action(ShowValue));
-                return;
-            }
-            ShowValue();
+            ValueBinding.OnUiThread(this, ShowValue);
         }
 
         private void ShowValue()

@@ -21,27 +21,14 @@ namespace Tiger.Gui.IControls
             get { return _value; }
             set
             {
-                if (_value != null)
-                {
-                    _value.PropertyChanged -= Value_PropertyChanged;
-                }
-                _value = value;
-                if (_value != null)
-                {
-                    _value.PropertyChanged += Value_PropertyChanged;
-                }
+                _value = ValueBinding.Rebind(_value, value, Value_PropertyChanged);
                 ShowValue();
             }
         }
 
         private void Value_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (!Dispatcher.CheckAccess())
-            {
-                Dispatcher.BeginInvoke(new Action(ShowValue));
-                return;
-            }
-            ShowValue();
+            ValueBinding.OnUiThread(this, ShowValue);
         }
 
         private void ShowValue()

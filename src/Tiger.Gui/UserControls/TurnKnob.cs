@@ -36,27 +36,14 @@ namespace Tiger.Gui.UserControls
             get { return _value; }
             set
             {
-                if (_value != null)
-                {
-                    _value.PropertyChanged -= Value_PropertyChanged;
-                }
-                _value = value;
-                if (_value != null)
-                {
-                    _value.PropertyChanged += Value_PropertyChanged;
-                }
+                _value = ValueBinding.Rebind(_value, value, Value_PropertyChanged);
                 InvalidateVisual();
             }
         }
 
         private void Value_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (!Dispatcher.CheckAccess())
-            {
-                Dispatcher.BeginInvoke(new Action(InvalidateVisual));
-                return;
-            }
-            InvalidateVisual();
+            ValueBinding.OnUiThread(this, InvalidateVisual);
         }
 
         protected override void OnRender(DrawingContext drawingContext)
