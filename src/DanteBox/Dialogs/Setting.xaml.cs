@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Tiger.bas.Configuration;
@@ -34,13 +35,9 @@ namespace DanteBox.Dialogs
         /// </summary>
         protected override bool OnAffirmative()
         {
-            foreach (var box in _boxes)
-            {
-                BasicConfig.Settings[box.Key] = box.Value.Text.Trim();
-            }
             try
             {
-                BasicConfig.Save();
+                BasicConfig.Save(_boxes.ToDictionary(box => box.Key, box => box.Value.Text.Trim()));
             }
             catch (Exception ex)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Runtime.CompilerServices;
 
 namespace Tiger.bas.Configuration
 {
@@ -17,9 +18,9 @@ namespace Tiger.bas.Configuration
         public static string FilePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config", "setting.ini");
 
         /// <summary>
-        /// Every setting of the file, in its order; Save writes them back.
+        /// Every setting of the file, in its order.
         /// </summary>
-        public static Dictionary<string, string> Settings { get; } = new Dictionary<string, string>();
+        public static Dictionary<string, string> Settings { get; private set; }
 
         public static ModuleConfig ModuleConfig { get; private set; }
 
@@ -42,37 +43,51 @@ namespace Tiger.bas.Configuration
 
         public static void Load()
         {
-            Settings.Clear();
+            var settings = new Dictionary<string, string>();
             foreach (var line in File.ReadAllLines(FilePath))
             {
                 var at = line.IndexOf('=');
                 if (at > 0)
                 {
-                    Settings[line.Substring(0, at).Trim()] = line.Substring(at + 1).Trim();
+                    settings[line.Substring(0, at).Trim()] = line.Substring(at + 1).Trim();
                 }
             }
-            ModuleConfig = new ModuleConfig
-            {
-                IsShowName = bool.Parse(Settings["IsShowName"]),
-                SoftVersion = Settings["SoftVersion"],
-                ModuleInfo = new ModuleInfo
-                {
-                    IsHaveAFC = bool.Parse(Settings["IsHaveAFC"]),
-                    IsHaveAEC = bool.Parse(Settings["IsHaveAEC"]),
-                    IsHaveANS = bool.Parse(Settings["IsHaveANS"]),
-                    TopoKey = Settings["TopoKey"],
-                    InChnnNum = int.Parse(Settings["InChnnNum"])
-                }
-            };
-            SearchAddress = IPAddress.Parse(Settings["SearchAddress"]);
-            DevicePort = int.Parse(Settings["DevicePort"]);
-            GlobalConfig.IsHaveDsp = bool.Parse(Settings["IsHaveDsp"]);
+            Use(settings);
         }
 
-        public static void Save()
+        /// <summary>
+        /// Writes the settings to the file and uses them; a value that does not parse throws and
+        /// leaves the file and the settings in use as they were.
+        /// </summary>
+        public static void Save(Dictionary<string, string> settings)
         {
+            Use(settings);
             File.WriteAllLines(FilePath, Settings.Select(s => s.Key + "=" + s.Value));
-            Load();
+        }
+
+        private static void Use(Dictionary<string, string> settings)
+        {
+            var moduleConfig = new ModuleConfig
+            {
+                IsShowName = bool.Parse(settings["IsShowName"]),
+                SoftVersion = settings["SoftVersion"],
+                ModuleInfo = new ModuleInfo
+                {
+                    IsHaveAFC = bool.Parse(settings["IsHaveAFC"]),
+                    IsHaveAEC = bool.Parse(settings["IsHaveAEC"]),
+                    IsHaveANS = bool.Parse(settings["IsHaveANS"]),
+                    TopoKey = settings["TopoKey"],
+                    InChnnNum = int.Parse(settings["InChnnNum"])
+                }
+            };
+            var searchAddress = IPAddress.Parse(settings["SearchAddress"]);
+            var devicePort = int.Parse(settings["DevicePort"]);
+            var isHaveDsp = bool.Parse(settings["IsHaveDsp"]);
+            Settings = settings;
+            ModuleConfig = moduleConfig;
+            SearchAddress = searchAddress;
+            DevicePort = devicePort;
+            GlobalConfig.IsHaveDsp = isHaveDsp;
         }
     }
 
@@ -97,6 +112,14 @@ namespace Tiger.bas.Configuration
 
     public static class GlobalConfig
     {
+        /// <summary>
+        /// Whatever is read first, the config file is loaded before this is read.
+        /// </summary>
+        static GlobalConfig()
+        {
+            RuntimeHelpers.RunClassConstructor(typeof(BasicConfig).TypeHandle);
+        }
+
         public static bool IsHaveDsp { get; set; }
     }
 }
