@@ -44,7 +44,7 @@ namespace DanteBox.Tests
                 var input = (InputViewData)ViewDataService.GetViewData(typeof(InputViewData), i);
                 AssertBound(input.ChanGain, Param<Inputter>("InputSource", i).ChanGain, -100 * i, 300);
                 AssertBound(input.Mute, Param<Inputter>("InputSource", i).Mute, true, false);
-                AssertBound(input.Sensitivity, Param<Inputter>("InputSource", i).Sensitivity, 18, 6);
+                AssertBound(input.Sensitivity, Param<Inputter>("InputSource", i).Sensitivity, -6, 6);
                 AssertBound(input.Phant, Param<Inputter>("InputSource", i).Phant, true, false);
 
                 var output = (OutputViewData)ViewDataService.GetViewData(typeof(OutputViewData), i);
@@ -88,12 +88,13 @@ namespace DanteBox.Tests
 
             var ans = (InAnsMixerViewData)ViewDataService.GetViewData(typeof(InAnsMixerViewData));
             AssertBound(ans.MixerValues[3], afcMixer.MixMatrix[3, 1], true, false);
-            AssertBound(ans.AnsLevel, Param<ANS>("InANS", 0).ANSLevel, (short)3, (short)0);
+            AssertBound(ans.AnsLevel, Param<ANS>("InANS", 0).ANSLevel, (short)30, (short)6);
 
             var aec = (AecViewData)ViewDataService.GetViewData(typeof(AecViewData));
             AssertBound(aec.LocalMixerValues[3], afcMixer.MixMatrix[3, 2], true, false);
             AssertBound(aec.RemoteMixerValues[3], afcMixer.MixMatrix[3, 3], true, false);
-            AssertBound(aec.AecLevel, Param<AEC>("AEC", 0).AECLevel, (short)2, (short)0);
+            AssertBound(aec.AecLevel, Param<AEC>("AEC", 0).AECLevel, (short)500, (short)160);
+            AssertBound(aec.AecNsLevel, Param<AEC>("AEC", 0).AECNsLevel, (short)30, (short)0);
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace Tiger.bas.DspParams
     {
         public NotifyValue<string> Alias = new NotifyValue<string>(string.Empty);
         public NotifyValue<int> ChanGain = new NotifyValue<int>(-7200, 1200, 0);
-        public NotifyValue<int> Sensitivity = new NotifyValue<int>(0, 42, 6);
+        public NotifyValue<int> Sensitivity = new NotifyValue<int>(-6, 42, 6);
         public NotifyValue<int> DisSensitivity = new NotifyValue<int>(0);
         public NotifyValue<bool> IsPre = new NotifyValue<bool>(false);
         public NotifyValue<bool> Mute = new NotifyValue<bool>(false);

@@ -32,13 +32,13 @@ namespace Tiger.bas.DspParams
 
     public class ANS : BaseParam
     {
-        public NotifyValue<short> ANSLevel = new NotifyValue<short>(0, 3, 1);
+        public NotifyValue<short> ANSLevel = new NotifyValue<short>(6, 30, 12);
     }
 
     public class AEC : BaseParam
     {
-        public NotifyValue<short> AECLevel = new NotifyValue<short>(0, 3, 1);
-        public NotifyValue<short> AECNsLevel = new NotifyValue<short>(0, 3, 1);
+        public NotifyValue<short> AECLevel = new NotifyValue<short>(160, 500, 300);
+        public NotifyValue<short> AECNsLevel = new NotifyValue<short>(0, 30, 6);
     }
 
     public class Ducker : BaseParam
