@@ -107,6 +107,8 @@ namespace DanteBox.Tests
             {
                 _server.Devices[0].Values["InputSource\t" + i + "\tChanGain"] = "-300";
             }
+            var unstored = (Inputter)DevManager.CurrentVertex.DspParamDic["InputSource"][30];
+            unstored.ChanGain.Value = -2000;
 
             LoginTo(Hall);
 
@@ -117,6 +119,9 @@ namespace DanteBox.Tests
                 _events.Select(e => e.Item1));
             Assert.Equal(new[] { "1/2", "2/2" }, Events("TopoDownLoading").Select(e => (TagNetMsg)e.Item3.Obj).Select(m => m.MsgNum + "/" + m.MsgTotalnum));
             Assert.All(DevManager.CurrentVertex.DspParamDic["InputSource"].Take(25), p => Assert.Equal(-300, ((Inputter)p).ChanGain.Value));
+            // A value that the device does not store is back at its default, and the device was not sent it.
+            Assert.Equal(0, unstored.ChanGain.Value);
+            Assert.Equal(25, _server.Devices[0].Values.Count);
         }
 
         [Fact]

@@ -72,7 +72,7 @@ namespace Tiger.bas.Manager
         private static readonly Dictionary<string, INotifyValue> Values = new Dictionary<string, INotifyValue>();
 
         /// <summary>
-        /// Set while a download writes values, so that they are not sent back.
+        /// Set while a login or a download writes values, so that they are not sent to the device.
         /// </summary>
         private static bool _applying;
 
@@ -247,6 +247,16 @@ namespace Tiger.bas.Manager
                     CurrentDevice = device;
                     Ip = ip;
                     IndexValues();
+                    // The device sends only the values it stores; every other value is its default.
+                    _applying = true;
+                    try
+                    {
+                        CurrentVertex.LoadDefaultTopo();
+                    }
+                    finally
+                    {
+                        _applying = false;
+                    }
                     EventHelper.RaiseNetEvent(DeviceLogined, device, new NetEventArgs(ip));
                     Request(ip, new TagNetMsg(TagNetMsg.Topo, msg.DeviceIp));
                     break;
