@@ -66,8 +66,8 @@ namespace DanteBox.View
                     deviceViewModel.CurrentDevice.DevConnectStatus = deviceViewModel.CurrentDevice.LogicDeviceInfo.IsConnect
                         ? ConnectStatus.Connect
                         : ConnectStatus.DisConnect;
-                    // The converter is called directly rather than through a binding, so the image
-                    // changes here even though imageBrush is not bound to DevConnectStatus.
+                    // The converter is called directly, as the tile's binding of imageBrush to
+                    // DevConnectStatus calls it when the tile is made; this replaces that binding.
                     var converter = new ToMyImageConverter();
                     imageBrush.Source =
                         (BitmapImage)converter.Convert(deviceViewModel.CurrentDevice.DevConnectStatus, typeof (BitmapImage), null, null);
