@@ -427,12 +427,14 @@ void Network_StoreConfig(Network *net, const char *devName)
     if (d) d->configStored = 1;
 }
 
+void Device_Rename(Device *d, const char *name);
+
 /* Puts the device back as the network file gave it. */
 void Network_ClearConfig(Network *net, const char *devName)
 {
     Device *d = find(net, devName);
     if (!d) return;
-    copy(d->name, d->defaultName);
+    Device_Rename(d, NULL);
     for (int i = 0; i < d->rxCount + d->txCount; ++i)
     {
         Channel *ch = i < d->rxCount ? &d->rx[i] : &d->tx[i - d->rxCount];
@@ -443,6 +445,8 @@ void Network_ClearConfig(Network *net, const char *devName)
         ch->refLevel = 0;
     }
     d->flowCount = 0;
+    d->performance = d->latencyUs = d->fpp = 0;
+    d->aes67Prefix = d->loopback = d->lockdown = 0;
     d->configStored = 0;
     net->changed = 1;
 }
@@ -579,11 +583,30 @@ void Device_GetCh(Device *d, int isRx, int index, int *id, char *name, char *lab
     *refLevel = ch->refLevel;
 }
 
-/* A null name gives the device back its default name. */
+static void rename_in(char **field, const char *from, const char *to)
+{
+    if (*field && strcmp(*field, from) == 0)
+    {
+        free(*field);
+        *field = dupstr(to);
+    }
+}
+
+/* A null name gives the device back its default name; its connects, as receiver and as sender, take the new name. */
 void Device_Rename(Device *d, const char *name)
 {
+    char old[NAME_LEN];
+    copy(old, d->name);
     copy(d->name, name ? name : d->defaultName);
+    for (int i = 0; i < d->net->connectCount; ++i)
+    {
+        ConnectC *c = &d->net->connects[i];
+        rename_in(&c->dst, old, d->name);
+        rename_in(&c->src, old, d->name);
+        rename_in(&c->subSrc, old, d->name);
+    }
     d->net->changed = 1;
+    d->net->connectsChanged = 1;
 }
 
 void Device_SetRxChMuted(Device *d, int channel_, int mute)

@@ -141,6 +141,13 @@ namespace DanteBox.Tests
             Assert.Same(connect, network.GetConnect(wanted));
             Assert.False(network.RetrieveConnects());
 
+            // Renamed receiver and sender: the connect carries the new names.
+            Reread(network, "amp1").Rename("stage");
+            Reread(network, "mic2").Rename("pod");
+            Assert.True(network.RetrieveConnects());
+            Assert.Equal("pod/3=>stage/2(pod/m3)", Assert.Single(network.Connects).ToString().Split(':')[0]);
+            wanted = new ConnectBase("pod", 3, "stage", 2);
+
             Assert.True(network.Unsubscribe(wanted));
             Assert.True(network.RetrieveConnects());
             Assert.Empty(network.Connects);
