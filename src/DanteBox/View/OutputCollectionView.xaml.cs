@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Tiger.app.Service;
 using Tiger.app.View.SimpleView;
 using Tiger.bas.Manager;
-using MessageBox = Tiger.Gui.Controls.MessageBox;
 
 namespace DanteBox.View
 {
