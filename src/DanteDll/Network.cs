@@ -45,6 +45,7 @@ namespace DanteDll {
             return true;
         }
         public void UpdateDevices() {
+            devices_.Clear();
             int devCnt = cNetwork_.GetDeviceCount();
             for (int i = 0; i < devCnt; ++i) {
                 IntPtr device = cNetwork_.GetDevice(i);

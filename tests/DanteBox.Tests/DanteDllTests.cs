@@ -73,6 +73,8 @@ namespace DanteBox.Tests
             Assert.False(network.RetrieveDevices());
             network.CNetwork.Stale("amp1", 1, 0);
             Assert.True(network.RetrieveDevices());
+            network.UpdateDevices();
+            Assert.Equal(new[] { "amp1", "mic2" }, network.Devices.Select(d => d.GetName()));
         }
 
         [Fact]
