@@ -81,6 +81,8 @@ namespace DanteBox.Tests
             // Output row 0 of the page is output 4 of the matrix.
             AssertBound(mixer.MixerValues[0][2], allMixer.MixMatrix[2, 4], true, false);
             AssertBound(mixer.Gain[5][3], allMixer.InputGain[3, 1], (short)-600, (short)0);
+            AssertBound(mixer.MixerValues[0][22], allMixer.MixMatrix[25, 4], true, false);
+            AssertBound(mixer.Gain[1][20], allMixer.InputGain[21, 5], (short)-600, (short)0);
 
             var afc = (InAfcMixerViewData)ViewDataService.GetViewData(typeof(InAfcMixerViewData));
             AssertBound(afc.MixerValues[3], afcMixer.MixMatrix[3, 0], true, false);
@@ -164,6 +166,49 @@ namespace DanteBox.Tests
             second.IsCurrent = true;
             Assert.False(first.IsCurrent);
             Assert.Same(second, CurrentIoView.CurrentView["tests"]);
+
+            // An unbound view leaves the group and is no longer reset by it.
+            CurrentIoView.UnBinding("tests", first);
+            first.IsCurrent = true;
+            second.IsCurrent = true;
+            Assert.True(first.IsCurrent);
+        }
+
+        [Fact]
+        public void ClonesAreIndependentCopiesOfTheirOwnType()
+        {
+            // Channel views without a meter value keep their channel (and the output its sensitivity).
+            var output = new OutputViewData { ChanNumber = 3 };
+            output.Sensitivity.Value = 6;
+            var outputClone = (OutputViewData)output.Clone();
+            Assert.Equal(new[] { 3, 6 }, new[] { outputClone.ChanNumber, outputClone.Sensitivity.Value });
+            var outputL = new OutputViewLData { ChanNumber = 3 };
+            outputL.Sensitivity.Value = 6;
+            var outputLClone = (OutputViewLData)outputL.Clone();
+            Assert.Equal(new[] { 3, 6 }, new[] { outputLClone.ChanNumber, outputLClone.Sensitivity.Value });
+            Assert.Equal(3, ((InputViewData)new InputViewData { ChanNumber = 3 }.Clone()).ChanNumber);
+            Assert.Equal(3, ((DanteInViewData)new DanteInViewData { ChanNumber = 3 }.Clone()).ChanNumber);
+            Assert.Equal(3, ((InputViewLData)new InputViewLData { ChanNumber = 3 }.Clone()).ChanNumber);
+
+            var tel = new TelQicViewData { ChanNumber = 2 };
+            tel.InChanName.Value = "tel";
+            tel.InChanGain.Value = -300;
+            tel.OutMute.Value = true;
+            var telClone = (TelQicViewData)tel.Clone();
+            Assert.Equal(new object[] { 2, "tel", -300, true },
+                new object[] { telClone.ChanNumber, telClone.InChanName.Value, telClone.InChanGain.Value, telClone.OutMute.Value });
+            Assert.NotSame(tel.InChanGain, telClone.InChanGain);
+
+            var anc = (AncViewData)ViewDataService.GetViewData(typeof(AncViewData));
+            anc.OutputMixerValues[2].Value = true;
+            var ancClone = (AncViewData)anc.Clone();
+            Assert.True(ancClone.OutputMixerValues[2].Value);
+            Assert.NotSame(anc.OutputMixerValues[2], ancClone.OutputMixerValues[2]);
+            var ducker = (DuckerViewData)ViewDataService.GetViewData(typeof(DuckerViewData));
+            Assert.NotSame(ducker.OutputMixerValues, ((DuckerViewData)ducker.Clone()).OutputMixerValues);
+
+            Assert.IsType<MatrixMixerViewData>(new MatrixMixerViewData().Clone());
+            Assert.IsType<UsbRecViewData>(new UsbRecViewData().Clone());
         }
 
         private class View : ICurrentView

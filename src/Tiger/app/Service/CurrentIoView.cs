@@ -70,6 +70,7 @@ namespace Tiger.app.Service
                 foreach (var selected in selecteds)
                 {
                     selected.CurrentChanged -= s_CurrentChanged;
+                    SelectedGroupDic[groupName].Remove(selected);
                 }
             }
         }

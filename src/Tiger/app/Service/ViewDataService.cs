@@ -564,23 +564,23 @@ namespace Tiger.app.Service
                 mixerValueData.MixerValues[outIndex] = new NotifyValue<bool>[26];
                 //数字增益矩阵
                 mixerValueData.Gain[outIndex] = new NotifyValue<short>[26];
+                var outputIndex = outIndex < 8 ? (outIndex < 4 ? outIndex + 4 : outIndex - 4) : outIndex;
                 for (int inIndex = 0; inIndex < 20; inIndex++)
                 {
-                    var outputIndex = outIndex < 8 ? (outIndex < 4 ? outIndex + 4 : outIndex - 4) : outIndex;
                     mixerValueData.MixerValues[outIndex][inIndex] = allMixer.MixMatrix[inIndex, outputIndex];
                     mixerValueData.Gain[outIndex][inIndex] = allMixer.InputGain[inIndex, outputIndex];
                 }
                 //混音输出（后4）
                 for (int inIndex = 22; inIndex < 26; inIndex++)
                 {
-                    mixerValueData.MixerValues[outIndex][inIndex] = allMixer.MixMatrix[inIndex +3, outIndex];
-                    mixerValueData.Gain[outIndex][inIndex] = allMixer.InputGain[inIndex + 3, outIndex];
+                    mixerValueData.MixerValues[outIndex][inIndex] = allMixer.MixMatrix[inIndex +3, outputIndex];
+                    mixerValueData.Gain[outIndex][inIndex] = allMixer.InputGain[inIndex + 3, outputIndex];
                 }
 
-                mixerValueData.MixerValues[outIndex][21] = allMixer.MixMatrix[23, outIndex];
-                mixerValueData.Gain[outIndex][21] = allMixer.InputGain[23, outIndex];
-                mixerValueData.MixerValues[outIndex][20] = allMixer.MixMatrix[21, outIndex];
-                mixerValueData.Gain[outIndex][20] = allMixer.InputGain[21, outIndex];
+                mixerValueData.MixerValues[outIndex][21] = allMixer.MixMatrix[23, outputIndex];
+                mixerValueData.Gain[outIndex][21] = allMixer.InputGain[23, outputIndex];
+                mixerValueData.MixerValues[outIndex][20] = allMixer.MixMatrix[21, outputIndex];
+                mixerValueData.Gain[outIndex][20] = allMixer.InputGain[21, outputIndex];
 
 
                 //外部混音 
@@ -720,7 +720,7 @@ namespace Tiger.app.Service
                 if ((inOrOut == EViewType.In && dspParamDic["InputSource"].Count > limiterNumber) || (inOrOut == EViewType.Out && dspParamDic["Output"].Count > limiterNumber))
                 {
                     var limter = dspParamDic["Limiter"][limiterNumber] as Limiter;
-                    return new LimiterViewData() { LimParam = limter, ChanNumber = chanNumber, ChannelName = inOrOut == EViewType.In ? (dspParamDic["InputSource"][limiterNumber] as Inputter).Alias : (dspParamDic["Output"][limiterNumber] as Outputter).Alias };
+                    return new LimiterViewData() { LimParam = limter, ChanNumber = chanNumber, ChannelName = inOrOut == EViewType.In ? (dspParamDic["InputSource"][chanNumber] as Inputter).Alias : (dspParamDic["Output"][chanNumber] as Outputter).Alias };
                 }
             }
             return new LimiterViewData();
@@ -1608,6 +1608,7 @@ namespace Tiger.app.Service
 
         private static GeqViewData GetGeqViewData(Dictionary<string, List<BaseParam>> dspParamDic, int chanNumber, EViewType inOrOut)
         {
+            var viewNumber = chanNumber;
             //4/16倍数顺序调整
             chanNumber = chanNumber < 8 ? (chanNumber < 4 ? chanNumber + 4 : chanNumber - 4) : chanNumber;
 
@@ -1619,8 +1620,8 @@ namespace Tiger.app.Service
                     var geqViewData = new GeqViewData
                     {
                         GEqParam = geqParam,
-                        ChanNumber = chanNumber,
-                        ChannelName = inOrOut == EViewType.In ? (dspParamDic["InputSource"][chanNumber] as Inputter).Alias : (dspParamDic["Output"][chanNumber] as Outputter).Alias
+                        ChanNumber = viewNumber,
+                        ChannelName = inOrOut == EViewType.In ? (dspParamDic["InputSource"][viewNumber] as Inputter).Alias : (dspParamDic["Output"][viewNumber] as Outputter).Alias
                     };
                     geqViewData.XoverParam = dspParamDic["XOVER"][chanNumber] as XOVER;
                     for (int i = 0; i < geqParam.GEQGain.Count; i++)

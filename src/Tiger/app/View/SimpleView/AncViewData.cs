@@ -61,7 +61,8 @@ namespace Tiger.app.View.SimpleView
                 AncParam = (ANC)this.AncParam.Clone(),
                  AutoMixerSplRouter =(Router)this.AutoMixerSplRouter.Clone(),
                  MixerValues=InitCloneData(MixerValues),
-                 MixerGains=InitCloneData(MixerGains)
+                 MixerGains=InitCloneData(MixerGains),
+                 OutputMixerValues=InitCloneData(OutputMixerValues)
 
             };
             d.Paste(this);

@@ -66,7 +66,7 @@ namespace Tiger.app.View.SimpleView
                 AutoMixerDuckerRouter=(Router)this.AutoMixerDuckerRouter.Clone(),
                 MixerValues=InitCloneData(MixerValues),
                 MixerGains=InitCloneData(MixerGains),
-                OutputMixerValues=OutputMixerValues,
+                OutputMixerValues=InitCloneData(OutputMixerValues),
 
             };
             d.Paste(this);

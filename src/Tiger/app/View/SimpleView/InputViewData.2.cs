@@ -50,8 +50,8 @@ namespace Tiger.app.View.SimpleView
             if (MeterValue != null)
             {
                 chanViewdata.MeterValue = MeterValue.Clone() as NotifyValue<float>;
-                chanViewdata.ChanNumber = ChanNumber;
             }
+            chanViewdata.ChanNumber = ChanNumber;
 
             chanViewdata.IsPreMeter = IsPreMeter.Clone() as NotifyValue<bool>;
             if (ChanGain != null)
@@ -110,8 +110,8 @@ namespace Tiger.app.View.SimpleView
             if (MeterValue != null)
             {
                 chanViewdata.MeterValue = MeterValue.Clone() as NotifyValue<float>;
-                chanViewdata.ChanNumber = ChanNumber;
             }
+            chanViewdata.ChanNumber = ChanNumber;
 
             chanViewdata.IsPreMeter = IsPreMeter.Clone() as NotifyValue<bool>;
             if (ChanGain != null)

@@ -67,8 +67,8 @@ namespace Tiger.app.View.SimpleView
             if (this.MeterValue != null)
             {
                 d.MeterValue = MeterValue.Clone() as NotifyValue<float>;
-                d.ChanNumber = this.ChanNumber;
             }
+            d.ChanNumber = this.ChanNumber;
 
             d.IsPreMeter = this.IsPreMeter.Clone() as NotifyValue<bool>;
             if (this.ChanGain != null) d.ChanGain = this.ChanGain.Clone() as NotifyValue<int>;

@@ -21,7 +21,7 @@ namespace Tiger.app.View.SimpleView
 
         public override bool CanPaste(IViewData viewData)
         {
-            return viewData is AllMixerViewLData;
+            return viewData is MatrixMixerViewData;
         }
 
         public override void Paste(IViewData viewData)
@@ -30,7 +30,7 @@ namespace Tiger.app.View.SimpleView
 
         public override object Clone()
         {
-            return new AllMixerViewLData();
+            return new MatrixMixerViewData();
         }
     }
 }

@@ -113,11 +113,8 @@ namespace Tiger.app.View.SimpleView
         public override object Clone()
         {
             OutputViewLData cloneData = new OutputViewLData();
-            if (MeterValue != null)
-            {
-                cloneData.Paste(this);
-                cloneData.ChanNumber = this.ChanNumber;
-            }
+            cloneData.Paste(this);
+            cloneData.ChanNumber = this.ChanNumber;
             if (ChanGain!=null)
             {
                 cloneData.ChanGain = ChanGain.Clone() as NotifyValue<int>;

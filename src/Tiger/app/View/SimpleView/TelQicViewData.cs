@@ -75,6 +75,15 @@ namespace Tiger.app.View.SimpleView
         public override object Clone()
         {
             TelQicViewData cloneData = new TelQicViewData();
+            cloneData.ChanNumber = ChanNumber;
+            cloneData.InChanName = InChanName.Clone() as NotifyValue<string>;
+            cloneData.InChanGain = InChanGain.Clone() as NotifyValue<int>;
+            cloneData.InValidchanGain = InValidchanGain.Clone() as NotifyValue<int>;
+            cloneData.InMute = InMute.Clone() as NotifyValue<bool>;
+            cloneData.OutChanName = OutChanName.Clone() as NotifyValue<string>;
+            cloneData.OutChanGain = OutChanGain.Clone() as NotifyValue<int>;
+            cloneData.OutValidchanGain = OutValidchanGain.Clone() as NotifyValue<int>;
+            cloneData.OutMute = OutMute.Clone() as NotifyValue<bool>;
             return cloneData;
         }
     }

@@ -8,7 +8,9 @@ namespace Tiger.app.View.SimpleView
     {
         public virtual  object Clone()
         {
-            return new ViewData<T>();
+            T d = new T();
+            d.Paste(this);
+            return d;
         }
 
         protected NotifyValue<T1>[] InitCloneData<T1>(NotifyValue<T1>[] valueS)
@@ -59,7 +61,9 @@ namespace Tiger.app.View.SimpleView
 
         public virtual object Clone()
         {
-            return new ViewData<T>();
+            T d = new T();
+            d.Paste(this);
+            return d;
         }
 
 
