@@ -151,8 +151,8 @@ namespace DanteBox
         /// <summary>
         /// The feedback tab header is chosen in steps. First, "反馈" if there is no AEC, otherwise
         /// the three-part header. Then AEC without ANS overrides it to "反馈/回声". Example: AEC=true,
-        /// ANS=false ends on "反馈/回声". The tab is collapsed only when AFC, AEC and ANS are all
-        /// false.
+        /// ANS=false ends on "反馈/回声". The tab is collapsed when AFC, AEC and ANS are all
+        /// false, and stays collapsed without a DSP.
         /// </summary>
         void UpdateUi()
         {
@@ -173,7 +173,7 @@ namespace DanteBox
             {
                 tabItemAfc.Visibility=Visibility.Collapsed;
             }
-            else
+            else if (GlobalConfig.IsHaveDsp)
             {
                 tabItemAfc.Visibility = Visibility.Visible;
             }

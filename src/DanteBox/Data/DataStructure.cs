@@ -160,6 +160,7 @@ namespace DanteBox.Data
             public byte[] ModelVersionString;                                   /*<  an ASCII string to denote version, NULL terminated and padded with 0 ( read bytes 312-439 ) */
         }
 
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
         public struct DanteBulid
         {
             public UInt32 BuildNumber; /*<  build number */

@@ -66,6 +66,10 @@ namespace DanteBox.View
             {
                 Grid.SetColumn(groupAfc, 1);
             }
+            else
+            {
+                Grid.SetColumn(groupAfc, 0);
+            }
         }
         public InAfcMixerViewData AfcMixerData
         {

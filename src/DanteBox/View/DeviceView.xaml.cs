@@ -102,10 +102,8 @@ namespace DanteBox.View
                         ? Brushes.Aqua
                         : Brushes.White;
 
-                    // Unlike the login path, both labels turn white here whatever IsConnect
-                    // reports.
-                    ipText.Foreground = Brushes.White;
-                    devnameText.Foreground = Brushes.White;
+                    ipText.Foreground = deviceViewModel.CurrentDevice.LogicDeviceInfo.IsConnect ? Brushes.Aqua : Brushes.White;
+                    devnameText.Foreground = deviceViewModel.CurrentDevice.LogicDeviceInfo.IsConnect ? Brushes.Aqua : Brushes.White;
                 }
             }
         }

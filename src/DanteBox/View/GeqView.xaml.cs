@@ -132,17 +132,21 @@ namespace DanteBox.View
             if (_gEqData != null)
             {
                 geqdiagram.GeqParam = _gEqData.GEqParam;
+                geqdiagram.CurrentEqIndexChanged -= Diagram_CurrentEQIndexChanged;
                 geqdiagram.CurrentEqIndexChanged += Diagram_CurrentEQIndexChanged;
                 for (int i = 0; i < _levelTrackBarList.Count; i++)
                 {
                     _levelTrackBarList[i].NtyValue = _gEqData.GEqParam.GEQGain[i];
+                    _levelTrackBarList[i].MouseDown -= TrackBar_MouseDown;
                     _levelTrackBarList[i].MouseDown += TrackBar_MouseDown;
+                    _levelTrackBarList[i].PreviewMouseDown -= TrackBar_MouseDown;
                     _levelTrackBarList[i].PreviewMouseDown += TrackBar_MouseDown;
                     // Removing the handler before adding it keeps a single gain subscription per
                     // value when the same data is assigned again.
                     _gEqData.GEqParam.GEQGain[i].PropertyChanged -= Gain_PropertyChanged;
                     _gEqData.GEqParam.GEQGain[i].PropertyChanged += Gain_PropertyChanged;
                 }
+                _gEqData.GEqParam.Bandwidth.PropertyChanged -= Bandwidth_PropertyChanged;
                 _gEqData.GEqParam.Bandwidth.PropertyChanged += Bandwidth_PropertyChanged;
                 // Called directly so the radio buttons match the stored bandwidth before any
                 // change notification arrives.

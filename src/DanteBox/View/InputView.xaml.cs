@@ -89,7 +89,9 @@ namespace DanteBox.View
                 //meter
                 _inpViewData.MeterValue.PropertyChanged -= Meter_Changed;
                 _inpViewData.MeterValue.PropertyChanged += Meter_Changed;
+                _inpViewData.ChanGain.PropertyChanged -= ChanGain_Changed;
                 _inpViewData.ChanGain.PropertyChanged += ChanGain_Changed;
+                _inpViewData.Sensitivity.PropertyChanged -= Sen_Changed;
                _inpViewData.Sensitivity.PropertyChanged +=Sen_Changed;
                 // Sets the icon at once instead of waiting for the next meter change.
                 Meter_Changed(null,null);

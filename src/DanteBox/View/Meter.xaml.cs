@@ -47,7 +47,7 @@ namespace DanteBox.View
         #region DependencyProperty
 
         public static readonly DependencyProperty YArrayStrProperty = DependencyProperty.Register(
-            "YArray",
+            "YArrayStr",
             typeof(string),
             typeof(Meter),
             new FrameworkPropertyMetadata(
@@ -152,7 +152,7 @@ namespace DanteBox.View
                 return;
             }
             double nStartX = _markAlign == MarkAlign.Left ? 0 : (ActualWidth - _markWidth + 2);
-            int nStep = (int)Height / (_strArray.Length - 1) - 2;
+            int nStep = (int)ActualHeight / (_strArray.Length - 1) - 2;
             for (int i = 0; i < _strArray.Length; i++)
             {
                 Point pt = new Point(nStartX, i * nStep);
@@ -213,7 +213,7 @@ namespace DanteBox.View
 
             if (_direction == MeterDirection.V)
             {
-                int nHight = (int)((MaxValue - CurrentValue) * Height / (MaxValue - MinValue));
+                int nHight = (int)((MaxValue - CurrentValue) * ActualHeight / (MaxValue - MinValue));
                 int nImageHight = (int)((MaxValue - CurrentValue) * downToUpImage.PixelHeight / (MaxValue - MinValue));
                 if (DividedPoints != null && CurrentValue != MaxValue && CurrentValue != MinValue)
                 {
@@ -252,7 +252,7 @@ namespace DanteBox.View
             }
             else
             {
-                int nWidth = (int)((CurrentValue - MinValue) * Width / (MaxValue - MinValue));
+                int nWidth = (int)((CurrentValue - MinValue) * ActualWidth / (MaxValue - MinValue));
                 int nImageWidth = (int)((CurrentValue - MinValue) * downToUpImage.PixelWidth / (MaxValue - MinValue));
                 if (DividedPoints != null && CurrentValue != MaxValue && CurrentValue != MinValue)
                 {
@@ -270,9 +270,12 @@ namespace DanteBox.View
 
                 if (IsUpToDown)
                 {
-                    BitmapSource bimageupdowm = new CroppedBitmap(upToDownImage, new Int32Rect(0, 0, nImageWidth, upToDownImage.PixelHeight));
+                    if (nImageWidth > 0)
+                    {
+                        BitmapSource bimageupdowm = new CroppedBitmap(upToDownImage, new Int32Rect(0, 0, nImageWidth, upToDownImage.PixelHeight));
 
-                    g.DrawImage(bimageupdowm, new Rect(rectForeGround.X, rectForeGround.Y, nWidth, rectForeGround.Height)); ;
+                        g.DrawImage(bimageupdowm, new Rect(rectForeGround.X, rectForeGround.Y, nWidth, rectForeGround.Height)); ;
+                    }
                 }
                 else
                 {

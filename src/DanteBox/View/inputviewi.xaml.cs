@@ -42,6 +42,7 @@ namespace DanteBox.View {
                 this.IvMute.Value = _inpViewData.Mute;
                 this.IvPhant.Value = _inpViewData.Phant;
 
+                _inpViewData.Sensitivity.PropertyChanged -= Sensitivity_Changed;
                 _inpViewData.Sensitivity.PropertyChanged += Sensitivity_Changed;
                 this.Sensitivity_Changed(null, null);
             }

@@ -60,7 +60,10 @@ namespace DanteBox.View.DspView
 
         private void CThresHold_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            _currentPtParam = _ppThreshold;
+            if (sender == _compParam.CThresHold)
+            {
+                _currentPtParam = _ppThreshold;
+            }
             InvalidateVisual();
         }
 
@@ -121,7 +124,7 @@ namespace DanteBox.View.DspView
                     {
                         if (_currentPtParam.Equals(_ppThreshold))
                         {
-                            _compParam.CThresHold.Value = (int)GetdB(e.GetPosition(this).Y) * 100;
+                            _compParam.CThresHold.Value = (int)(GetdB(e.GetPosition(this).Y) * 100);
                         }
                         else if (_currentPtParam.Equals(_ppEnd))
                         {

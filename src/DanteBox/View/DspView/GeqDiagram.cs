@@ -799,7 +799,8 @@ namespace DanteBox.View.DspView
 
                         this.CurrentMoveParam.Gain = this.GetD(pointMoved.Y);
                         this.CurrentEqIndex = this.CurrentMoveParam.Index;
-                        this._geqParam.GEQGain[this.CurrentMoveParam.Index].Value = (int)this.CurrentMoveParam.Gain * 100;
+                        this._geqParam.GEQGain[this.CurrentMoveParam.Index].Value = (int)(this.CurrentMoveParam.Gain * 100);
+                        this.CurrentMoveParam = this._mBpFilter[this.CurrentMoveParam.Index];
                         this.CurrentMoveParam.Bypass = false;
 
                         this.RaiseEvent(new RoutedEventArgs(IsParamChangeEvent));

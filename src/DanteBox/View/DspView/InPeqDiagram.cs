@@ -416,14 +416,15 @@ namespace DanteBox.View.DspView
                                     
                                 CurrentMoveParam.Gain = GetD(pointMoved.Y);
                                 _peqParam.EQFilter[CurrentMoveParam.Index].Gain.Value =
-                                    (int) CurrentMoveParam.Gain*100;
+                                    (int) (CurrentMoveParam.Gain*100);
                                 if (CanChangeFreq)
                                 {
                                     CurrentMoveParam.Freq = GetF(pointMoved.X);
                                     _peqParam.EQFilter[CurrentMoveParam.Index].Freq.Value =
                                         (ushort) CurrentMoveParam.Freq;
                                 }
-                                CurrentMoveParam.Bypass = false;
+                                _peqParam.EQFilter[CurrentMoveParam.Index].ByPass.Value = false;
+                                CurrentMoveParam = _mBpFilter[CurrentMoveParam.Index];
                                 RaiseEvent(new RoutedEventArgs(IsParamChangeEvent));
                                 return;
                             }
