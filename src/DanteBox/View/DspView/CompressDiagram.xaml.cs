@@ -131,7 +131,7 @@ namespace DanteBox.View.DspView
                             if (_ppThreshold.Point.Y > e.GetPosition(this).Y)
                                 _compParam.CRatio.Value = (int)(
                                     100 *
-                                    ((CoordinateRect.Right - _ppThreshold.Point.X) / (_ppThreshold.Point.Y - e.GetPosition(this).Y)));
+                                    ((GetMaxFreq() - _compParam.CThresHold.Value / (double)100) / (GetdB(e.GetPosition(this).Y) - _compParam.CThresHold.Value / (double)100)));
                         }
 
                         Cursor = Cursors.SizeAll;
