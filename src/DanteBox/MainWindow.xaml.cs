@@ -102,15 +102,14 @@ namespace DanteBox
             }
             // The icon path is relative to the application base directory. If the file is missing,
             // the window keeps its default icon.
-            string ms = AppDomain.CurrentDomain.BaseDirectory + @"Config\logo.ico";
+            string iconPath = AppDomain.CurrentDomain.BaseDirectory + @"Config\logo.ico";
 
             // This stays disabled until DevManager_DeviceLogined enables it and is disabled again
             // on logoff.
-            buttonReset.IsEnabled = false;
-            if (File.Exists(ms))
+            buttonConfig.IsEnabled = false;
+            if (File.Exists(iconPath))
             {
-                var imagesource = new BitmapImage(new Uri(ms));
-                Icon = imagesource;
+                Icon = new BitmapImage(new Uri(iconPath));
                 ShowIconOnTitleBar = false;
             }
             // The title label shows SoftVersion only when IsShowName is set; otherwise it keeps
@@ -140,11 +139,11 @@ namespace DanteBox
         {
             DevManager.DeviceLogoff += DevManager_DeviceLogoff;
             DevManager.DeviceLogined += DevManager_DeviceLogined;
-            DevManager.TopoUpLoading += PresetManager_TopoUpLoading;
-            DevManager.TopoUpLoaded += PresetManager_TopoUpLoaded;
-            DevManager.TopoDownLoading += PresetManager_TopoDownLoading;
-            DevManager.TopoDownLoaded += PresetManager_TopoDownLoaded;
-            DevManager.TopoRecoveredAll += PresetManager_TopoRecoveredAll;
+            DevManager.TopoUpLoading += DevManager_TopoUpLoading;
+            DevManager.TopoUpLoaded += DevManager_TopoUpLoaded;
+            DevManager.TopoDownLoading += DevManager_TopoDownLoading;
+            DevManager.TopoDownLoaded += DevManager_TopoDownLoaded;
+            DevManager.TopoRecoveredAll += DevManager_TopoRecoveredAll;
             Closed += Windows_Closed;
         }
 
@@ -183,7 +182,7 @@ namespace DanteBox
         /// Once the device reports that all topologies were recovered, the local topology is
         /// reloaded with defaults so the views match.
         /// </summary>
-        void PresetManager_TopoRecoveredAll(object sender, NetEventArgs e)
+        void DevManager_TopoRecoveredAll(object sender, NetEventArgs e)
         {
             DevManager.CurrentVertex.LoadDefaultTopo();
         }
@@ -199,7 +198,7 @@ namespace DanteBox
         /// </summary>
         void DevManager_DeviceLogined(object sender, NetEventArgs e)
         {
-            buttonReset.IsEnabled = true;
+            buttonConfig.IsEnabled = true;
             UpdateUi();
         }
 
@@ -211,7 +210,7 @@ namespace DanteBox
             Environment.Exit(0);
         }
 
-        void PresetManager_TopoDownLoaded(object sender, NetEventArgs e)
+        void DevManager_TopoDownLoaded(object sender, NetEventArgs e)
         {
             CloseProgressStatus();
         }
@@ -221,12 +220,11 @@ namespace DanteBox
         /// integer division keeps the percentage exact to the whole number: message 3 of 8 gives
         /// 300/8 = 37.
         /// </summary>
-        void PresetManager_TopoDownLoading(object sender, NetEventArgs e)
+        void DevManager_TopoDownLoading(object sender, NetEventArgs e)
         {
             processbar.Visibility = Visibility.Visible;
             var msg = e.Obj as TagNetMsg;
-                int val = ((msg.MsgNum*100))/(msg.MsgTotalnum);
-                processbar.Value = val;
+                processbar.Value = msg.MsgNum * 100 / msg.MsgTotalnum;
         }
 
         /// <summary>
@@ -239,11 +237,11 @@ namespace DanteBox
             processbar.Visibility=Visibility.Hidden;
         }
 
-        void PresetManager_TopoUpLoaded(object sender, NetEventArgs e)
+        void DevManager_TopoUpLoaded(object sender, NetEventArgs e)
         {
         }
 
-        void PresetManager_TopoUpLoading(object sender, NetEventArgs e)
+        void DevManager_TopoUpLoading(object sender, NetEventArgs e)
         {
         }
 
@@ -253,7 +251,7 @@ namespace DanteBox
         /// </summary>
         void DevManager_DeviceLogoff(object sender, NetEventArgs e)
         {
-            buttonReset.IsEnabled = false;
+            buttonConfig.IsEnabled = false;
             DevManager.CurrentVertex.LoadDefaultTopo();
             CloseProgressStatus();
         }
@@ -354,14 +352,14 @@ namespace DanteBox
         /// </summary>
         void Button_con(object sender, RoutedEventArgs e)
         {
-           MetroDialogSettings mySettings1 = new MetroDialogSettings()
+           MetroDialogSettings mySettings = new MetroDialogSettings()
             {
                 AffirmativeButtonText = "确定",
                 FirstAuxiliaryButtonText = "取消",
                 ColorScheme = MetroDialogColorScheme.Theme
             };
             DlgLogin dlgLogin = new DlgLogin();
-            DialogManager.ShowMetroDialogAsync(this, dlgLogin, mySettings1);
+            DialogManager.ShowMetroDialogAsync(this, dlgLogin, mySettings);
         }
         async void Button_Click_1(object sender, RoutedEventArgs e)
         {
@@ -382,12 +380,12 @@ namespace DanteBox
         /// </summary>
         private void RadioButton_Click(object sender, RoutedEventArgs e)
         {
-            RadioButton checkb = sender as RadioButton;
+            RadioButton radioButton = sender as RadioButton;
                      
             // Tag "2" sets CurrentInNumber to 2; the next line sets CurrentOutNumber to 2 as well.
-            CurrentIoView.CurrentInNumber = Convert.ToInt32(checkb.Tag);
-            CurrentIoView.CurrentOutNumber= Convert.ToInt32(checkb.Tag);
-            int num = CurrentIoView.CurrentOutNumber;
+            CurrentIoView.CurrentInNumber = Convert.ToInt32(radioButton.Tag);
+            CurrentIoView.CurrentOutNumber= Convert.ToInt32(radioButton.Tag);
+            int outNumber = CurrentIoView.CurrentOutNumber;
             //当前输出通道修改后，需要刷新输出相关视图和保存输入相关数据。
             foreach (IUpdateData view in ViewCollection.UserCtrlCol.Values)
             {
@@ -403,7 +401,7 @@ namespace DanteBox
                 else
                 {
                     view.UpdateData(ViewDataService.GetViewData(view.GetTheType(),
-                                      num, view.GetViewType(), 0));
+                                      outNumber, view.GetViewType(), 0));
                 }
             }
         }
@@ -420,8 +418,8 @@ namespace DanteBox
                 FirstAuxiliaryButtonText = "取消",
                 ColorScheme = MetroDialogColorScheme.Accented
             };
-            var setting = new About();
-            DialogManager.ShowMetroDialogAsync(this, setting, mySettings);
+            var aboutDlg = new About();
+            DialogManager.ShowMetroDialogAsync(this, aboutDlg, mySettings);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace DanteBox.View
         List<IvCheckBox> ansOutCheckBox = new List<IvCheckBox>();
 
         string[] anslevel = { "较弱(6dB)", "弱(12dB)", "强(18dB)", "较强(24dB)", "最强(30dB)" };
-        string[] anslevel2 = { "关闭(0dB)", "较弱(6dB)", "弱(12dB)", "强(18dB)", "较强(24dB)", "最强(30dB)" };
+        string[] aecAnsLevel = { "关闭(0dB)", "较弱(6dB)", "弱(12dB)", "强(18dB)", "较强(24dB)", "最强(30dB)" };
         string[] aeclevel = { "小房间(128ms)", "中房间(256ms)", "大房间(512ms)"};
         short[] sendValue = {160,300,500 };
 
@@ -226,12 +226,12 @@ namespace DanteBox.View
             for (short i = 0; i < anslevel.Length; i++)
             {
                 ansComb.Items.Add(anslevel[i]);
-                ansComb.DataDic.Add((short)((i + 1) * 6), anslevel[i]);
+                ansComb.DataDic.Add((i + 1) * 6, anslevel[i]);
             }
-            for (short i = 0; i < anslevel2.Length; i++)
+            for (short i = 0; i < aecAnsLevel.Length; i++)
             {
-                aecansComb.Items.Add(anslevel2[i]);
-                aecansComb.DataDic.Add((short)(i * 6), anslevel2[i]);
+                aecansComb.Items.Add(aecAnsLevel[i]);
+                aecansComb.DataDic.Add(i * 6, aecAnsLevel[i]);
             }
 
             for (short i = 0; i < aeclevel.Length; i++)

@@ -156,9 +156,8 @@ namespace DanteBox.View
             // passed as stored.
             var currentIp = dmodel.CurrentDevice.LogicDeviceInfo.Ip.ToString();
             var currentMask = dmodel.CurrentDevice.LogicDeviceInfo.Mask.ToString();
-            var qateWayStr = System.Text.Encoding.Default.GetString(
+            var currentGateway = System.Text.Encoding.Default.GetString(
                 Tiger.bas.Helper.StringHelper.GetValBytes(dmodel.CurrentDevice.LogicDeviceInfo.DevInfo.MainCtrlInfo.netcfginfo.ncGateWay));
-            var currentGateway = qateWayStr;
             var currentMac = dmodel.CurrentDevice.LogicDeviceInfo.DevInfo.MainCtrlInfo.netcfginfo.ncMac;
             var dlgNetSet = new NetSetting(currentIp, currentMask, currentGateway, currentMac);
             await DialogManager.ShowMetroDialogAsync(_mainWindow, dlgNetSet, mySettings);

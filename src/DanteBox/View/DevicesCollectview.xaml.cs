@@ -88,30 +88,29 @@ namespace DanteBox.View
             if (e.Ip == null) return;
             // Each device's integer IP is turned into a string with NetHelper.IntToIp and compared
             // with e.Ip's text; when nothing matches, the report is dropped.
-            var devic = uiDevices_.Find(d => 
-                e.Ip.ToString().Equals(NetHelper.IntToIp((long)d.GetIp(), true)));
-            if (devic != null)
+            var device = uiDevices_.Find(d => 
+                e.Ip.ToString().Equals(NetHelper.IntToIp(d.GetIp(), true)));
+            if (device != null)
             {
                 // validDevice holds devices already accepted, matched by reference, so a repeated
                 // report for the same device adds no second entry.
-                if (validDevice.Contains(devic)) return;
+                if (validDevice.Contains(device)) return;
                 // Incremented once per newly accepted device.
                 DevManager.msgReqCount++;
-                validDevice.Add(devic);
-                var device = new Tiger.bas.Core.SubDevice.devinfo();
+                validDevice.Add(device);
                 var dvmodel = new DeviceViewModel
                 {
                     CurrentDevice =
                     {
-                        DeviceName = devic.GetName(),
-                        IpString = NetHelper.IntToIp((long) devic.GetIp(), true),
+                        DeviceName = device.GetName(),
+                        IpString = NetHelper.IntToIp(device.GetIp(), true),
                         LogicDeviceInfo = new LogicDevice(),
                         DevConnectStatus = ConnectStatus.DisConnect,
                         TextBrush = Brushes.White
                     }
                 };
                 _devInfo.Add(dvmodel);
-                SubDevice.AddDanteNetDevToList(NetHelper.IntToIp((long) devic.GetIp(), true), devic.GetName());
+                SubDevice.AddDanteNetDevToList(NetHelper.IntToIp(device.GetIp(), true), device.GetName());
             }
         }
 
@@ -136,13 +135,12 @@ namespace DanteBox.View
 
         private bool AddDevice(Device device)
         {
-            var dev = new SubDevice.devinfo();
             var dvmodel = new DeviceViewModel
             {
                 CurrentDevice =
                 {
                     DeviceName = device.GetName(),
-                    IpString = NetHelper.IntToIp((long) device.GetIp(), true),
+                    IpString = NetHelper.IntToIp(device.GetIp(), true),
                     LogicDeviceInfo = new LogicDevice(),
                     DevConnectStatus = ConnectStatus.DisConnect,
                     TextBrush = Brushes.White
@@ -150,7 +148,7 @@ namespace DanteBox.View
             };
             _devInfo.Add(dvmodel);
             uiDevices_.Add(device);
-            SubDevice.AddDanteNetDevToList(NetHelper.IntToIp((long) device.GetIp(), true), device.GetName());
+            SubDevice.AddDanteNetDevToList(NetHelper.IntToIp(device.GetIp(), true), device.GetName());
             return true;
         }
 
@@ -161,7 +159,7 @@ namespace DanteBox.View
             // and is parsed back into an IPAddress.
             for (var i = 0; i < uiDevices_.Count; i++)
             {
-                DevManager.GetSpecialDevInfo(System.Net.IPAddress.Parse(NetHelper.IntToIp((long) uiDevices_[i].GetIp(), true)));
+                DevManager.GetSpecialDevInfo(System.Net.IPAddress.Parse(NetHelper.IntToIp(uiDevices_[i].GetIp(), true)));
             }
         }
 
@@ -254,7 +252,7 @@ namespace DanteBox.View
                         DeviceName = device.DeviceName.Replace("\n", string.Empty),
                         IpString = device.Ip.ToString(),
                         LogicDeviceInfo = device,
-                        DevConnectStatus = (ConnectStatus)(device.IsConnect?ConnectStatus.Connect:ConnectStatus.DisConnect),
+                        DevConnectStatus = device.IsConnect?ConnectStatus.Connect:ConnectStatus.DisConnect,
                         TextBrush = (device.IsConnect) ? Brushes.Aqua : Brushes.White,
                     }
                 };

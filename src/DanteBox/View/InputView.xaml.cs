@@ -126,7 +126,7 @@ namespace DanteBox.View
             if (_inpViewData != null)
             {
                 var convert = new ToImageConverter();
-                var value = (float)_inpViewData.MeterValue.Value;
+                var value = _inpViewData.MeterValue.Value;
                 // Readings below -35 show NoSignal, -35 up to just under 24 show Strong, and 24 or
                 // more show Warning; for example -40 gives NoSignal, 0 gives Strong and 24 gives
                 // Warning. NaN matches no case and keeps the previous icon.

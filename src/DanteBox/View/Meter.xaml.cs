@@ -94,14 +94,14 @@ namespace DanteBox.View
 
         private static void YArrayChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
         {
-            Meter Base = (Meter)dependencyObject;
-            if (Base == null)
+            Meter meter = (Meter)dependencyObject;
+            if (meter == null)
             {
                 return;
             }
-            Base._strArray = Base.YArrayStr.Split(',');
+            meter._strArray = meter.YArrayStr.Split(',');
 
-            Base.InvalidateVisual();
+            meter.InvalidateVisual();
         }
 
         private void MTimer_Tick(object sender, EventArgs e)
@@ -233,16 +233,16 @@ namespace DanteBox.View
                 {
                     if (nImageHight > 0)
                     {
-                        BitmapSource bimageupdowm = new CroppedBitmap(upToDownImage, new Int32Rect(0, 0, upToDownImage.PixelWidth, nImageHight));
-                        g.DrawImage(bimageupdowm, new Rect(rectForeGround.X, rectForeGround.Y, rectForeGround.Width, nHight));
+                        BitmapSource croppedImage = new CroppedBitmap(upToDownImage, new Int32Rect(0, 0, upToDownImage.PixelWidth, nImageHight));
+                        g.DrawImage(croppedImage, new Rect(rectForeGround.X, rectForeGround.Y, rectForeGround.Width, nHight));
                     }
                 }
                 else
                 {
                     if (downToUpImage.PixelHeight > nImageHight)
                     {
-                        BitmapSource bimageupdowm = new CroppedBitmap(downToUpImage, new Int32Rect(0, nImageHight, downToUpImage.PixelWidth, downToUpImage.PixelHeight - nImageHight));
-                        g.DrawImage(bimageupdowm, new Rect(rectForeGround.X, rectForeGround.Y + nHight, rectForeGround.Width, rectForeGround.Height - nHight));
+                        BitmapSource croppedImage = new CroppedBitmap(downToUpImage, new Int32Rect(0, nImageHight, downToUpImage.PixelWidth, downToUpImage.PixelHeight - nImageHight));
+                        g.DrawImage(croppedImage, new Rect(rectForeGround.X, rectForeGround.Y + nHight, rectForeGround.Width, rectForeGround.Height - nHight));
                     }
                 }
                 if (_muteValue && MuteBackGroud != null)
@@ -272,17 +272,17 @@ namespace DanteBox.View
                 {
                     if (nImageWidth > 0)
                     {
-                        BitmapSource bimageupdowm = new CroppedBitmap(upToDownImage, new Int32Rect(0, 0, nImageWidth, upToDownImage.PixelHeight));
+                        BitmapSource croppedImage = new CroppedBitmap(upToDownImage, new Int32Rect(0, 0, nImageWidth, upToDownImage.PixelHeight));
 
-                        g.DrawImage(bimageupdowm, new Rect(rectForeGround.X, rectForeGround.Y, nWidth, rectForeGround.Height)); ;
+                        g.DrawImage(croppedImage, new Rect(rectForeGround.X, rectForeGround.Y, nWidth, rectForeGround.Height));
                     }
                 }
                 else
                 {
                     if (nImageWidth > 0)
                     {
-                        BitmapSource bimageupdowm = new CroppedBitmap(downToUpImage, new Int32Rect(0, 0, nImageWidth, downToUpImage.PixelHeight));
-                        g.DrawImage(bimageupdowm, new Rect(rectForeGround.X, rectForeGround.Y, nWidth, rectForeGround.Height));
+                        BitmapSource croppedImage = new CroppedBitmap(downToUpImage, new Int32Rect(0, 0, nImageWidth, downToUpImage.PixelHeight));
+                        g.DrawImage(croppedImage, new Rect(rectForeGround.X, rectForeGround.Y, nWidth, rectForeGround.Height));
                     }
                 }
             }

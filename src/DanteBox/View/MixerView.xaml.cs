@@ -509,7 +509,6 @@ namespace DanteBox.View
 
         private void UpdateButton()
         {
-            var mixerData = _allMixerData;
         }
 
         #endregion

@@ -53,8 +53,7 @@ namespace DanteBox.View {
         /// </summary>
         private void CheckBox_MouseDown(object sender, MouseButtonEventArgs e) {
             if (this.IvPhant.IsChecked == false) {
-                MessageBoxResult msg =  MessageBox.Show("确定打开幻象供电？","",MessageBoxButton.YesNo,MessageBoxImage.Asterisk);
-                if (msg == MessageBoxResult.Yes)
+                if (MessageBox.Show("确定打开幻象供电？","",MessageBoxButton.YesNo,MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
                 {
                     this.IvPhant.IsChecked = true;
                 }
@@ -75,7 +74,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Gray);
-                        q1.Content = -6;
+                        labelSensitivity.Content = -6;
                         break;
                     case 0:
                         btn7.Background = new SolidColorBrush(Colors.Black);
@@ -86,7 +85,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Gray);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 0;
+                        labelSensitivity.Content = 0;
                         break;
                     case 6:
                         btn7.Background = new SolidColorBrush(Colors.Black);
@@ -97,7 +96,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Gray);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 6;
+                        labelSensitivity.Content = 6;
                         break;
                     case 12:
                         btn7.Background = new SolidColorBrush(Colors.Black);
@@ -108,7 +107,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 12;
+                        labelSensitivity.Content = 12;
                         break;
                     case 18:
                         btn7.Background = new SolidColorBrush(Colors.Black);
@@ -119,7 +118,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 18;
+                        labelSensitivity.Content = 18;
                         break;
                     case 24:
                         btn7.Background = new SolidColorBrush(Colors.Black);
@@ -130,7 +129,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 24;
+                        labelSensitivity.Content = 24;
                         break;
                     case 30:
                         btn7.Background = new SolidColorBrush(Colors.Black);
@@ -141,7 +140,7 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 30;
+                        labelSensitivity.Content = 30;
                         break;
                     case 36:
                         btn7.Background = new SolidColorBrush(Colors.Gray);
@@ -152,14 +151,14 @@ namespace DanteBox.View {
                         btn2.Background = new SolidColorBrush(Colors.Black);
                         btn1.Background = new SolidColorBrush(Colors.Black);
                         btn0.Background = new SolidColorBrush(Colors.Black);
-                        q1.Content = 36;
+                        labelSensitivity.Content = 36;
                         break;
                 }
             }
         }
 
         private void btn7_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "36";
+            this.labelSensitivity.Content = "36";
             this.btn7.Background = new SolidColorBrush(Colors.Gray);
             this.btn6.Background = new SolidColorBrush(Colors.Black);
             this.btn5.Background = new SolidColorBrush(Colors.Black);
@@ -172,7 +171,7 @@ namespace DanteBox.View {
         }
 
         private void btn6_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "30";
+            this.labelSensitivity.Content = "30";
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Gray);
             this.btn5.Background = new SolidColorBrush(Colors.Black);
@@ -185,7 +184,7 @@ namespace DanteBox.View {
         }
 
         private void btn5_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "24";
+            this.labelSensitivity.Content = "24";
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Black);
             this.btn5.Background = new SolidColorBrush(Colors.Gray);
@@ -198,7 +197,7 @@ namespace DanteBox.View {
         }
 
         private void btn4_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "18";
+            this.labelSensitivity.Content = "18";
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Black);
             this.btn5.Background = new SolidColorBrush(Colors.Black);
@@ -211,7 +210,7 @@ namespace DanteBox.View {
         }
 
         private void btn3_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "12";
+            this.labelSensitivity.Content = "12";
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Black);
             this.btn5.Background = new SolidColorBrush(Colors.Black);
@@ -224,7 +223,7 @@ namespace DanteBox.View {
         }
 
         private void btn1_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "0";
+            this.labelSensitivity.Content = "0";
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Black);
             this.btn5.Background = new SolidColorBrush(Colors.Black);
@@ -237,7 +236,7 @@ namespace DanteBox.View {
         }
 
         private void btn0_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "-6";
+            this.labelSensitivity.Content = "-6";
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Black);
             this.btn5.Background = new SolidColorBrush(Colors.Black);
@@ -251,7 +250,7 @@ namespace DanteBox.View {
         }
 
         private void btn2_Click(object sender, RoutedEventArgs e) {
-            this.q1.Content = "6";
+            this.labelSensitivity.Content = "6";
             this.btn2.Background = new SolidColorBrush(Colors.Gray);
             this.btn7.Background = new SolidColorBrush(Colors.Black);
             this.btn6.Background = new SolidColorBrush(Colors.Black);

@@ -238,7 +238,7 @@ namespace DanteBox.View.DspView
         /// <summary>
         /// 计算拐点
         /// </summary>
-        private void GetThreadPoint()
+        private void GetThresholdPoint()
         {
             //设计压缩率逻辑：先找到一个拐点，(绘制出来的是bar形),从曲线的最右侧的点到拐点，作一条直线较劲。
             _ppStart.Point = new Point(
@@ -287,7 +287,7 @@ namespace DanteBox.View.DspView
                     _backColor.B)), 1),
                 CoordinateRect);
 
-            GetThreadPoint();
+            GetThresholdPoint();
             DrawLine(drawingContext);
             DrawCurveZone(drawingContext);
             DrawEndPoint(drawingContext);

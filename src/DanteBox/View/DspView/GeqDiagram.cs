@@ -404,7 +404,7 @@ namespace DanteBox.View.DspView
         this._geqParam.ByPassAll.PropertyChanged -= this.ByPassAll_PropertyChanged;
         this._geqParam.Bandwidth.PropertyChanged -= this.GEQ_PropertyChanged;
 
-        this._geqParam.FlattenAll.PropertyChanged -= this.Filterall_PropertyChanged;
+        this._geqParam.FlattenAll.PropertyChanged -= this.FlattenAll_PropertyChanged;
       }
     }
 
@@ -413,7 +413,7 @@ namespace DanteBox.View.DspView
     /// </summary>
     /// <param name="sender">The sender.</param>
     /// <param name="e">The <see cref="System.ComponentModel.PropertyChangedEventArgs" /> instance containing the event data.</param>
-    private void Filterall_PropertyChanged(object sender, PropertyChangedEventArgs e)
+    private void FlattenAll_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
     }
 
@@ -452,7 +452,7 @@ namespace DanteBox.View.DspView
         this._geqParam.ByPassAll.PropertyChanged += this.ByPassAll_PropertyChanged;
         this._geqParam.Bandwidth.PropertyChanged += this.GEQ_PropertyChanged;
 
-        this._geqParam.FlattenAll.PropertyChanged += this.Filterall_PropertyChanged;
+        this._geqParam.FlattenAll.PropertyChanged += this.FlattenAll_PropertyChanged;
       }
     }
 
@@ -484,11 +484,11 @@ namespace DanteBox.View.DspView
       var eqBase = (GeqDiagram)dependencyObject;
       if (eqBase != null)
       {
-        Action save = delegate
+        Action invalidate = delegate
         {
           eqBase.InvalidateVisual();
         };
-        eqBase.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, save);
+        eqBase.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, invalidate);
       }
     }
 
@@ -520,11 +520,11 @@ namespace DanteBox.View.DspView
       var eqBase = (GeqDiagram)dependencyObject;
       if (eqBase != null)
       {
-        Action save = delegate
+        Action invalidate = delegate
         {
           eqBase.InvalidateVisual();
         };
-        eqBase.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, save);
+        eqBase.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, invalidate);
       }
     }
 
@@ -542,11 +542,11 @@ namespace DanteBox.View.DspView
       var eqBase = (GeqDiagram)dependencyObject;
       if (eqBase != null)
       {
-        Action save = delegate
+        Action invalidate = delegate
         {
           eqBase.InvalidateVisual();
         };
-        eqBase.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, save);
+        eqBase.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, invalidate);
       }
     }
 
@@ -575,7 +575,7 @@ namespace DanteBox.View.DspView
 
         if (this._geqParam.ByPassAll.Value)
         {
-          brush = new SolidColorBrush(Color.FromArgb((byte)0, (byte)91, (byte)91, (byte)91));
+          brush = new SolidColorBrush(Color.FromArgb(0, 91, 91, 91));
         }
 
         g.DrawGeometry(brush, new Pen(penBrush, 1.5), streamGeometry);

@@ -207,8 +207,8 @@ namespace DanteBox.View.DspView
             if (ctl != null)
             {
 
-                    Action arg5 = () => { ctl.InvalidateVisual(); };
-                    ctl.Dispatcher.BeginInvoke(DispatcherPriority.Background, arg5);
+                    Action invalidate = () => { ctl.InvalidateVisual(); };
+                    ctl.Dispatcher.BeginInvoke(DispatcherPriority.Background, invalidate);
             }
         }
         private static void CanChangeFreqValueChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
@@ -217,8 +217,8 @@ namespace DanteBox.View.DspView
             if (ctl != null)
             {
 
-                Action arg5 = () => { ctl.InvalidateVisual(); };
-                ctl.Dispatcher.BeginInvoke(DispatcherPriority.Background, arg5);
+                Action invalidate = () => { ctl.InvalidateVisual(); };
+                ctl.Dispatcher.BeginInvoke(DispatcherPriority.Background, invalidate);
             }
         }
         private static void CanChangeGainValueChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
@@ -239,8 +239,8 @@ namespace DanteBox.View.DspView
             if (ctl != null)
             {
 
-                Action arg5 = () => { ctl.InvalidateVisual(); };
-                ctl.Dispatcher.BeginInvoke(DispatcherPriority.Background, arg5);
+                Action invalidate = () => { ctl.InvalidateVisual(); };
+                ctl.Dispatcher.BeginInvoke(DispatcherPriority.Background, invalidate);
             }
         }
 
@@ -323,11 +323,10 @@ namespace DanteBox.View.DspView
         }
         private double GetQxDistance(double q)
         {
-            var xIndex_01 = 150; //最宽的时候像素
-            var xIndex_001 = 15; //最窄的时候像素
-            var pixelRange = xIndex_01 - xIndex_001;
-            var value = xIndex_01 - pixelRange*(q - 0.02)/(50.00 - 0.02);
-            return value;
+            var widestPixels = 150; //最宽的时候像素
+            var narrowestPixels = 15; //最窄的时候像素
+            var pixelRange = widestPixels - narrowestPixels;
+            return widestPixels - pixelRange*(q - 0.02)/(50.00 - 0.02);
         }
         protected override void OnMouseDown(MouseButtonEventArgs e)
         {
@@ -402,10 +401,10 @@ namespace DanteBox.View.DspView
                     {
                         _tickCount = _stopwatchTimer.ElapsedMilliseconds;
                         var pointMoved = e.GetPosition(this);
-                        var minX = GetX(20000);
-                        var maxX = GetX(0);
-                        if (pointMoved.X >= minX) pointMoved.X = minX;
-                        else if (pointMoved.X <= maxX) pointMoved.X = maxX;
+                        var maxX = GetX(20000);
+                        var minX = GetX(0);
+                        if (pointMoved.X >= maxX) pointMoved.X = maxX;
+                        else if (pointMoved.X <= minX) pointMoved.X = minX;
                         if (!CoordinateRect.Contains(pointMoved)) return;
                         Dispatcher.BeginInvoke(new System.Windows.Forms.MethodInvoker(() =>
                         {
