@@ -95,16 +95,16 @@ namespace Tiger.app.Service
             }
         }
 
-        private static void UpdateSelectedItem(string groupName, ICurrentView sb)
+        private static void UpdateSelectedItem(string groupName, ICurrentView item)
         {
             if (CurrentView.ContainsKey(groupName))
             {
                 CurrentView[groupName].IsShowCurrent = true;
-                CurrentView[groupName] = sb;
+                CurrentView[groupName] = item;
             }
             else
             {
-                CurrentView.Add(groupName, sb);
+                CurrentView.Add(groupName, item);
             }
             if (CurrentChanged!=null)
             {

@@ -251,7 +251,7 @@ namespace Tiger.app.Service
 
             //混音mat
             viewData.MixerValues = new NotifyValue<bool>[Configuration.BasicConfig.MaxChannelCount];
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Configuration.BasicConfig.MaxChannelCount; i++)
             {
                 viewData.MixerValues[i] = mixer.MixMatrix[i, 0];
             }
@@ -292,7 +292,7 @@ namespace Tiger.app.Service
 
             //混音mat
             viewData.MixerValues = new NotifyValue<bool>[Configuration.BasicConfig.MaxChannelCount];
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Configuration.BasicConfig.MaxChannelCount; i++)
             {
                 viewData.MixerValues[i] = mixer.MixMatrix[i, 1];
             }
@@ -784,7 +784,7 @@ namespace Tiger.app.Service
             viewData.MixerValues = new NotifyValue<bool>[Configuration.BasicConfig.MaxChannelCount];
             viewData.DanteMixerValues = new NotifyValue<bool>[Configuration.BasicConfig.MaxDanteChannelCount];
             viewData.DanteOutMixerValues = new NotifyValue<bool>[Configuration.BasicConfig.MaxDanteChannelCount];
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Configuration.BasicConfig.MaxChannelCount; i++)
             {
                 viewData.MixerValues[i] = mixer.MixMatrix[i, 0];
             }
@@ -854,7 +854,7 @@ namespace Tiger.app.Service
 
             //业务赋值
             viewData.MixerValues = new NotifyValue<bool>[Configuration.BasicConfig.MaxChannelCount];
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Configuration.BasicConfig.MaxChannelCount; i++)
             {
                 viewData.MixerValues[i] = (dantInMixer as Mixer).MixMatrix[i, 1];
             }
@@ -911,11 +911,11 @@ namespace Tiger.app.Service
             var inMixer = dspParamDic["INDuckerMixer"][0] as Mixer;
             var autoMixer = dspParamDic["AutoMixer"][0] as AutoMixer;
             var allMixer = dspParamDic["AllMixer"][0] as Mixer;
-            var aes = dspParamDic["AEC"][0] as AEC;
+            var aec = dspParamDic["AEC"][0] as AEC;
             //业务赋值
             var viewData = new AecViewData { };
-            viewData.AecLevel = aes.AECLevel;
-            viewData.AecNsLevel = aes.AECNsLevel;
+            viewData.AecLevel = aec.AECLevel;
+            viewData.AecNsLevel = aec.AECNsLevel;
 
             viewData.InDuckerrouter = routerOuter.RouterOuterArray[48];
             viewData.InAnCrouter = routerOuter.RouterOuterArray[65];
@@ -1368,15 +1368,11 @@ namespace Tiger.app.Service
         private static DcaViewData GetDcaViewData(Dictionary<string, List<BaseParam>> dspParamDic, int chanNumber)
         {
             var dcaper = dspParamDic["DCA"][chanNumber] as DCAer;  
-            var viewData = new DcaViewData()
+            return new DcaViewData()
             {
                 DcAerParam = dcaper,
                 ChanNumber = chanNumber
             };
-
-
-
-            return viewData;
         }
 
         private static TelQicViewData GetTelQicViewData(Dictionary<string, List<BaseParam>> dspParamDic, int chanNumber)

@@ -21,13 +21,12 @@ namespace Tiger.app.View.SimpleView
 
         public override object Clone()
         {
-            AgcViewData d = new AgcViewData()
+            return new AgcViewData()
             {
                 AgcParam = (AGC)this.AgcParam.Clone(),
 
                 ChanNumber = this.ChanNumber
             };
-            return d;
         }
     }
 }

@@ -35,12 +35,12 @@ namespace Tiger.app.View.SimpleView
 
         public override void Paste(IViewData viewData)
         {
-            var inputViewData = viewData as DanteInViewData;
-            if (inputViewData != null)
+            var danteInViewData = viewData as DanteInViewData;
+            if (danteInViewData != null)
             {
-                ChanGain.Value = inputViewData.ChanGain.Value;
-                IsPreMeter.Value = inputViewData.IsPreMeter.Value;
-                Mute.Value = inputViewData.Mute.Value;
+                ChanGain.Value = danteInViewData.ChanGain.Value;
+                IsPreMeter.Value = danteInViewData.IsPreMeter.Value;
+                Mute.Value = danteInViewData.Mute.Value;
             }
         }
 

@@ -61,13 +61,13 @@ namespace Tiger.app.View.SimpleView
 
         public override void Paste(IViewData viewData)
         {
-            var inAfcMixerViewLData = viewData as InAnsMixerViewLData;
+            var inAnsMixerViewLData = viewData as InAnsMixerViewLData;
             for (var i = 0; i < MixerValues.Length; i++)
             {
-                MixerValues[i].Value = inAfcMixerViewLData.MixerValues[i].Value;
+                MixerValues[i].Value = inAnsMixerViewLData.MixerValues[i].Value;
             }
-            DuckerMixerValues.Value = inAfcMixerViewLData.DuckerMixerValues.Value;
-            SplMixerValues.Value = inAfcMixerViewLData.SplMixerValues.Value;
+            DuckerMixerValues.Value = inAnsMixerViewLData.DuckerMixerValues.Value;
+            SplMixerValues.Value = inAnsMixerViewLData.SplMixerValues.Value;
         }
 
         public override object Clone()

@@ -9,7 +9,7 @@ namespace Tiger.app.View.SimpleView
         public NotifyValue<int> Dante1616InRouterValue = new NotifyValue<int>();
         public NotifyValue<int> DisSensitivity = new NotifyValue<int>(-27, 24, 24);
         public NotifyValue<bool> GAvail = new NotifyValue<bool>(false);
-        public NotifyValue<ushort> GFreq = new NotifyValue<ushort>((ushort)20, (ushort)20000, (ushort)200);
+        public NotifyValue<ushort> GFreq = new NotifyValue<ushort>(20, 20000, 200);
         public NotifyValue<int> GLevel = new NotifyValue<int>(-7200, 0, 0);
         public NotifyValue<GenType> GType = new NotifyValue<GenType>(GenType.None);
         public NotifyValue<bool> Invert = new NotifyValue<bool>(false);

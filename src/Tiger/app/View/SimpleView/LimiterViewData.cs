@@ -14,8 +14,8 @@ namespace Tiger.app.View.SimpleView
 
         public override void Paste(IViewData viewData)
         {
-            var gViewData = viewData as LimiterViewData;
-            LimParam.SetParamValue(gViewData.LimParam);
+            var limiterViewData = viewData as LimiterViewData;
+            LimParam.SetParamValue(limiterViewData.LimParam);
         }
 
         public override object Clone()

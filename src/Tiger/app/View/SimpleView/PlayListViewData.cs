@@ -52,9 +52,7 @@ namespace Tiger.app.View.SimpleView
 
         public override object Clone()
         {
-            PlayListViewData cloneData = new PlayListViewData();
-           
-            return cloneData;
+            return new PlayListViewData();
         }
     }
 }

@@ -26,9 +26,7 @@ namespace Tiger.app.View.SimpleView
 
         public override object Clone()
         {
-            XoverViewData cloneData = new XoverViewData() { XoverParam = this.XoverParam.Clone() as XOVER, ChanNumber = this.ChanNumber };
-
-            return cloneData;
+            return new XoverViewData() { XoverParam = this.XoverParam.Clone() as XOVER, ChanNumber = this.ChanNumber };
         }
     }
 }
